@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty component with no data or behaviour.
+/// </summary>
+public class IDads : MonoBehaviour
+{
+}

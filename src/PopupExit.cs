@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class PopupExit : MonoBehaviour {
+
+    public void OnExitGame()
+    {
+        Application.Quit();
+    }
+}
