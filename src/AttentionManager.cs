@@ -46,7 +46,7 @@ public class AttentionManager : MonoBehaviour
         
     }
 
-    public void ShowAttention(ATTENTION_TYPE type, int value,Transform pos = null){
+    public void ShowAttention(ATTENTION_TYPE type, int value = 0,Transform pos = null){
         switch(type){
             case ATTENTION_TYPE.Upgrade:
                 m_AttentionUp.Show(value);

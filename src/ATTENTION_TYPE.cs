@@ -1,0 +1,7 @@
+public enum ATTENTION_TYPE
+{
+    Upgrade,
+    Cat,
+    Achivement,
+    Shop
+}
