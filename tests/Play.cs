@@ -1,0 +1,49 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Starts the game as the example does, with a PlayerPrefs file of its own, and reads the screen.
+/// </summary>
+public class Play : IDisposable
+{
+    public readonly Game Game = new Game();
+    readonly string prefs = Path.Combine(Path.GetTempPath(), "cats-" + Guid.NewGuid().ToString("N") + ".txt");
+
+    public string[] Start()
+    {
+        Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", prefs);
+        return Game.Start();
+    }
+
+    public void Dispose()
+    {
+        File.Delete(prefs);
+    }
+
+    /// <summary>Runs the commands; returns every line they printed.</summary>
+    public string[] Run(params string[] commands)
+    {
+        return commands.SelectMany(Game.Run).ToArray();
+    }
+
+    public static GameObject Find(string path)
+    {
+        return Engine.Objects().FirstOrDefault(g => g.activeInHierarchy && Engine.PathOf(g) == path);
+    }
+
+    public static string Label(string path)
+    {
+        return Find(path).GetComponent<Text>().text;
+    }
+
+    public static bool Shown<T>() where T : Component
+    {
+        return Engine.Objects().Any(g => g.activeInHierarchy && g.GetComponent<T>() != null);
+    }
+}
