@@ -14,16 +14,20 @@ public class Play : IDisposable
 {
     public readonly Game Game = new Game();
     readonly string prefs = Path.Combine(Path.GetTempPath(), "cats-" + Guid.NewGuid().ToString("N") + ".txt");
+    // The stand-in prints what a script throws, as Unity's console does, and plays on: a test fails on it.
+    readonly StringWriter errors = new StringWriter();
 
     public string[] Start()
     {
         Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", prefs);
+        Console.SetError(errors);
         return Game.Start();
     }
 
     public void Dispose()
     {
         File.Delete(prefs);
+        Assert.DoesNotContain("Exception", errors.ToString());
     }
 
     /// <summary>Runs the commands; returns every line they printed.</summary>
