@@ -4,7 +4,7 @@ using UnityEngine;
 public class WordManager : MonoBehaviour {
 	
 	/// <summary>
-	/// LoadWordSave sets JP in Awake, so EN only holds until then.
+	/// LoadWordSave sets the saved language (JP when none is saved) in Awake, so EN only holds until then.
 	/// </summary>
 	public static LANGUAGE_TYPE currentLanguage = LANGUAGE_TYPE.EN;	
 	
@@ -46,7 +46,7 @@ public class WordManager : MonoBehaviour {
 	
 	void LoadWordSave()
 	{
-		currentLanguage = LANGUAGE_TYPE.JP;
+		currentLanguage = (LANGUAGE_TYPE) PlayerPrefs.GetInt(KeyStoreLanguage, (int) LANGUAGE_TYPE.JP);
 	}
 	
 	void AddWord(string[] item, int id)
