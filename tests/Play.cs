@@ -30,10 +30,28 @@ public class Play : IDisposable
         Assert.DoesNotContain("Exception", errors.ToString());
     }
 
+    /// <summary>A start from a save where these tutorials are done.</summary>
+    public string[] StartAfter(params int[] tutorials)
+    {
+        Start();
+        Run("quit");
+        foreach (int t in tutorials)
+            PlayerPrefs.SetInt(Common.KeyTutorial + t, 1);
+        PlayerPrefs.Save();
+        return Start();
+    }
+
     /// <summary>Runs the commands; returns every line they printed.</summary>
     public string[] Run(params string[] commands)
     {
         return commands.SelectMany(Game.Run).ToArray();
+    }
+
+    /// <summary>Taps each cat on the map once.</summary>
+    public string[] TapCats()
+    {
+        return Engine.Objects().Where(g => g.activeInHierarchy && g.GetComponent<Cat2>() != null).ToList()
+            .SelectMany(g => Game.Run("tap " + g.GetComponent<Cat2>().posCenter.position.x + " " + g.GetComponent<Cat2>().posCenter.position.y)).ToArray();
     }
 
     public static GameObject Find(string path)
