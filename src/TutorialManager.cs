@@ -176,6 +176,8 @@ public class TutorialManager : MonoBehaviour {
     // xử lý 1 số chức năng đặc biệt
     private void DoComplete(int id)
     {
+        // Drops queued ids done meanwhile, so the next one is handed on.
+        lstNext.RemoveAll(x => PlayerPrefs.HasKey(Common.KeyTutorial + x));
         if (id == 4) {
             m_ItemSkill.CompleteTutorial();
         }

@@ -7,10 +7,10 @@ using Xunit;
 /// <summary>J22: the numbered tutorials at their triggers, step by step, their unlocks, and the rating prompt.</summary>
 public class TutorialTests
 {
-    static string T(int id) => WordManager.GetText(WordManager.GetWordById(5000 + 10 * id));
+    public static string T(int id) => WordManager.GetText(WordManager.GetWordById(5000 + 10 * id));
 
     /// <summary>Goes through the open tutorials as a player does; returns each text read and each focused button pressed.</summary>
-    static List<string> Through(Play p)
+    public static List<string> Through(Play p)
     {
         var done = new List<string>();
         for (int i = 0; i < 30; i++) {
