@@ -47,11 +47,16 @@ public class Play : IDisposable
         return commands.SelectMany(Game.Run).ToArray();
     }
 
-    /// <summary>Taps each cat on the map once.</summary>
-    public string[] TapCats()
+    /// <summary>Taps each cat on the map once; returns how many it sent off (their tap animation began).</summary>
+    public int TapCats()
     {
-        return Engine.Objects().Where(g => g.activeInHierarchy && g.GetComponent<Cat2>() != null).ToList()
-            .SelectMany(g => Game.Run("tap " + g.GetComponent<Cat2>().posCenter.position.x + " " + g.GetComponent<Cat2>().posCenter.position.y)).ToArray();
+        int hits = 0;
+        foreach (Cat2 c in Engine.Objects().Where(g => g.activeInHierarchy).Select(g => g.GetComponent<Cat2>()).Where(c => c != null).ToList()) {
+            bool before = c.m_Animation.state.GetCurrent(0)?.Name == "animation7";
+            Game.Run("tap " + c.posCenter.position.x + " " + c.posCenter.position.y);
+            hits += !before && c.m_Animation.state.GetCurrent(0)?.Name == "animation7" ? 1 : 0;
+        }
+        return hits;
     }
 
     public static GameObject Find(string path)
