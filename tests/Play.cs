@@ -31,14 +31,14 @@ public class Play : IDisposable
     }
 
     /// <summary>A start from a save where these tutorials are done.</summary>
-    public string[] StartAfter(params int[] tutorials)
+    public void StartAfter(params int[] tutorials)
     {
         Start();
         Run("quit");
         foreach (int t in tutorials)
             PlayerPrefs.SetInt(Common.KeyTutorial + t, 1);
         PlayerPrefs.Save();
-        return Start();
+        Start();
     }
 
     /// <summary>Runs the commands; returns every line they printed.</summary>
