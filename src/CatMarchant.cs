@@ -60,6 +60,7 @@ public class CatMarchant : MonoBehaviour, IListener
                 ResourceManager.Instance.m_IsMarchant = false;
                 ShowCatMarchant();
                 TimeCatMarchant.SetActive(false);
+                SaveTime(0);
             }
         }else{
             m_Cat.SetActive(false);

@@ -238,7 +238,7 @@ public class ItemSkill : MonoBehaviour, IListener
             }
         }
 
-        if(cooldown)
+        else if(cooldown)
         {
             currentTime -= timePause;
             // Same 3-second threshold as start-up: a nearly finished cooldown counts as done.

@@ -88,6 +88,7 @@ public class ShopVideoAds : MonoBehaviour, IListener
 
     private void EnableBtAds()
     {
+        SaveTime(0);
         m_BtShowAds.SetEnable(true);
         m_LbTimeShowAds.gameObject.SetActive(false);
         AttentionManager.Instance.ShowAttention(ATTENTION_TYPE.Shop);

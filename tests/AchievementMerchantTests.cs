@@ -1,0 +1,73 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>J13 achievements, J14 the cat merchant.</summary>
+public class AchievementMerchantTests
+{
+    const string Taps = "Popups/PopupAchievement/Tap_Total/";
+
+    [Fact]
+    public void CollectingTheTapTierPaysGemsAndMovesToTheNext()
+    {
+        using var p = new Play();
+        p.Start();
+        J7.Restart(p);
+        for (int i = 0; i < 10; i++)
+            p.Run("wait 3");
+        J7.TapCats(p);
+        int n = GenerateCatAuto.Instance.ToTalTap;
+        Assert.InRange(n, 1, 99);
+        p.Run("click BtAchievement");
+        Assert.Equal(n + "/100", Play.Label(Taps + "m_LbValue"));
+        Assert.Null(Play.Find("Canvas/BtAchievement/Badge"));
+        p.Run("click BtAchievementClose");
+
+        for (int i = 0; i < 300 && GenerateCatAuto.Instance.ToTalTap < 100; i++) {
+            p.Run("wait 3");
+            J7.TapCats(p);
+        }
+        Assert.NotNull(Play.Find("Canvas/BtAchievement/Badge"));
+        p.Run("click BtAchievement", "click BtCollectTap_Total", "wait 3");
+        Assert.Equal(5, J7.Res(99));
+        Assert.Equal(1, Play.Find(Taps + "Stars").GetComponent<StarScripts>().NumStar);
+        Assert.EndsWith("/1.00K", Play.Label(Taps + "m_LbValue"));
+        Assert.Equal("10", Play.Label(Taps + "m_LbValueCollect"));
+        Assert.Null(Play.Find("Canvas/BtAchievement/Badge"));
+        p.Run("click BtCollectTap_Total", "wait 3");
+        Assert.Equal(5, J7.Res(99));
+
+        J7.Restart(p);
+        p.Run("click BtAchievement");
+        Assert.Equal(1, Play.Find(Taps + "Stars").GetComponent<StarScripts>().NumStar);
+        Assert.EndsWith("/1.00K", Play.Label(Taps + "m_LbValue"));
+    }
+
+    [Fact]
+    public void MerchantVideoDoublesGoldForFourHours()
+    {
+        using var p = new Play();
+        p.Start();
+        J7.Restart(p);
+        J7.Stages(p, 9);
+        J7.Restart(p);
+        Vector3 at = Play.Find("Merchant").transform.position;
+        p.Run(System.FormattableString.Invariant($"tap {at.x} {at.y}"));
+        Assert.True(Play.Shown<CatMarchantPopup>());
+        p.Run("click BtWatchVideo", "wait 6");
+        Assert.Null(Play.Find("Merchant"));
+        Assert.StartsWith("03:59:", Play.Label("Canvas/Top/TimeMerchant/LbTime"));
+
+        double gold = J7.Res(1);
+        int taps = GenerateCatAuto.Instance.ToTalTap;
+        J7.TapCats(p);
+        p.Run("wait 8");
+        Assert.True(GenerateCatAuto.Instance.ToTalTap > taps);
+        // Cat 1 earns 1 a tap: each tap pays 2.
+        Assert.Equal(2 * (GenerateCatAuto.Instance.ToTalTap - taps), J7.Res(1) - gold);
+
+        J7.Restart(p, 60);
+        Assert.True(ResourceManager.Instance.m_IsMarchant);
+        Assert.StartsWith("03:58:", Play.Label("Canvas/Top/TimeMerchant/LbTime"));
+        Assert.Null(Play.Find("Merchant"));
+    }
+}
