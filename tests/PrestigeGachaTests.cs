@@ -8,9 +8,10 @@ using Xunit;
 static class J7
 {
     /// <summary>Quits, marks every tutorial done, sets the saved stamp `away` seconds back, starts.</summary>
-    public static void Restart(Play p, double away = 0)
+    public static void Restart(Play p, double away = 0, Action save = null)
     {
         p.Run("quit");
+        save?.Invoke();
         for (int i = 0; i < 19; i++)
             PlayerPrefs.SetInt("Tutorial" + i, 1);
         PlayerPrefs.SetString("TimeSave", ((DateTime.UtcNow - new DateTime(2000, 1, 1)).TotalSeconds - away).ToString(CultureInfo.InvariantCulture));
