@@ -64,8 +64,8 @@ public class HeroData
     {
         int max = Math.Max(1, Common.MaxLevel - LevelCurrent);
         if (type == TYPE_BUY.Buy1) max = 1;
-        if (type == TYPE_BUY.Buy10) max = 10;
-        if (type == TYPE_BUY.Buy100) max = 100;
+        if (type == TYPE_BUY.Buy10) max = Math.Min(max, 10);
+        if (type == TYPE_BUY.Buy100) max = Math.Min(max, 100);
         double cost = costBase * Math.Pow(costGrowth, LevelCurrent) * (1 - DownCostRatio);
         LevelUp = 0;
         CostFinal = 0;

@@ -101,6 +101,7 @@ public class HeroManagerUI : MonoBehaviour, IListener
         // Indexes from 10 up are draw characters, which clear the cat attention marker instead.
         if (index < 10) {
             itemheros[index].ActiveItem();
+            itemheros[index].UpdateBtUpgrade(m_TypeBuy, resCost, true);
         }else {
             AttentionManager.Instance.HideAttention(ATTENTION_TYPE.Cat);
         }
