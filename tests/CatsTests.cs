@@ -33,6 +33,7 @@ static class Saved
         if (quit)
             p.Run("quit");
         p.Start();
+        UnityEngine.Random.InitState(6);
         p.Run("wait 8");
     }
 
@@ -46,10 +47,12 @@ static class Saved
         return c.m_Animation.state.GetCurrent(0).Name;
     }
 
-    /// <summary>Taps the centre of a cat that walks or pauses (not appearing, not leaving).</summary>
+    /// <summary>Taps the centre of a cat that walks or pauses (not appearing, not leaving), alone there.</summary>
     public static Cat2 TapCat(Play p)
     {
-        Cat2 c = Cats().First(x => Anim(x) != "animation6" && Anim(x) != "animation7");
+        Cat2[] all = Cats();
+        Cat2 c = all.First(x => Anim(x) != "animation6" && Anim(x) != "animation7"
+            && all.All(o => o == x || Vector2.Distance(o.posCenter.position, x.posCenter.position) > 1));
         Vector3 v = c.posCenter.position;
         p.Run(string.Format(CultureInfo.InvariantCulture, "tap {0} {1}", v.x, v.y));
         return c;
