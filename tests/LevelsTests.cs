@@ -8,7 +8,7 @@ public class LevelsTests
     const string Cats = "Canvas/Menu/Cats/ItemCat", Ups = "Canvas/Menu/Upgrade/Upgrade";
 
     /// <summary>The cost of n levels from level l: each costs base x 1.07^level.</summary>
-    static double Cost(double b, int l, int n = 1)
+    internal static double Cost(double b, int l, int n = 1)
     {
         double c = 0;
         for (int i = l; i < l + n; i++)
