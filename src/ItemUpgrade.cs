@@ -121,11 +121,11 @@ public class ItemUpgrade : MonoBehaviour, IListener {
     {
         switch (Event_Type)
         {
-            // Every row receives BUY_GEM; only the row whose id and both classes match completes
+            // Every row receives BUY_GEM; only the shown row whose id and both classes match completes
             // the purchase.
             case EVENT_TYPE.BUY_GEM:
                 BuyMissGold tempo = (BuyMissGold)Pram;
-                if (tempo.Id == m_UpgradeData.Id && tempo.MainClass == m_UpgradeData.ClassMain && tempo.SubClass == m_UpgradeData.ClassSub)
+                if (m_IndexData != -1 && tempo.Id == m_UpgradeData.Id && tempo.MainClass == m_UpgradeData.ClassMain && tempo.SubClass == m_UpgradeData.ClassSub)
                 {
                     BuyOneItem();
                 }
@@ -170,7 +170,7 @@ public class ItemUpgrade : MonoBehaviour, IListener {
     // Có thể mua tất cả hay không?
     public bool CheckBuyAll(ResourceData res)
     {
-        if (res.ValueCurrent >= m_UpgradeData.CostFinal)
+        if (m_IndexData != -1 && res.ValueCurrent >= m_UpgradeData.CostFinal)
         {
             return true;
         }

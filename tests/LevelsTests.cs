@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -116,6 +117,14 @@ public class LevelsTests
         Assert.Equal(35, SkillManager.Instance.GetSkill(1).ActiveTimeFinal);
         p.Run("click BtMenu", "click BtTabUpgrade");
         Assert.Equal("8.10K", Play.Label(Ups + "1/m_LbCost"));
+
+        p.Run("quit");
+        Saved.Start(p, "ResCurrent1=1e14");
+        p.Run("click BtMenu", "click BtTabUpgrade");
+        for (int i = 0; i < 7; i++)
+            p.Run("click BtBuyAll");
+        Assert.Equal(33, UpgradeManager.Instance.m_TotalUpgradeNum);
+        Assert.False(Play.Shown<ItemUpgrade>());
     }
 
     [Fact]
@@ -147,5 +156,12 @@ public class LevelsTests
         Assert.False(Play.Shown<PopUpError>());
         Assert.NotNull(Play.Find("Canvas/Menu/Shop"));
         Assert.Null(Play.Find("Canvas/Menu/Upgrade"));
+
+        // Near the list's end a row hides: the gems buy the upgrade once.
+        p.Run("quit");
+        Saved.Start(p, "ResCurrent99=1e13 " + string.Join(" ", Enumerable.Range(203, 26).Select(i => "UpgradeBuy" + i + "=1")));
+        p.Run("click BtMenu", "click BtTabUpgrade", "click BtBuyUpgrade1", "click BtPayGems", "click BtBuyUpgrade4", "click BtPayGems");
+        Assert.Equal(4, UpgradeManager.Instance.m_TotalUpgradeNum);
+        Assert.Null(Play.Find(Ups + "4"));
     }
 }
