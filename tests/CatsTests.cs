@@ -1,7 +1,6 @@
 using System;
 using System.Globalization;
 using System.Linq;
-using Spine.Unity;
 using UnityEngine;
 using Xunit;
 
@@ -59,12 +58,6 @@ static class Saved
     }
 
     public static double Gold => ResourceManager.Instance.GetResource(1).ValueCurrent;
-
-    public static string Cost(HeroData h, TYPE_BUY t, double money = 0)
-    {
-        h.CalCost(t, money);
-        return Carry.Convert(h.CostFinal);
-    }
 }
 
 /// <summary>J2 cats appear and walk, J3 tap a cat, J6 cat detail.</summary>
