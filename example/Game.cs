@@ -174,13 +174,18 @@ public class Game
         if (b == null)
             return false;
         var e = new PointerEventData(EventSystem.current);
-        foreach (IPointerDownHandler h in b.GetComponents<IPointerDownHandler>())
-            h.OnPointerDown(e);
-        foreach (IPointerClickHandler h in b.GetComponents<IPointerClickHandler>())
-            if (!(h is Button))
-                h.OnPointerClick(e);
-        if (b.interactable)
-            b.onClick.Invoke();
+        // As Unity's event system does, what a handler throws is logged and play goes on.
+        try {
+            foreach (IPointerDownHandler h in b.GetComponents<IPointerDownHandler>())
+                h.OnPointerDown(e);
+            foreach (IPointerClickHandler h in b.GetComponents<IPointerClickHandler>())
+                if (!(h is Button))
+                    h.OnPointerClick(e);
+            if (b.interactable)
+                b.onClick.Invoke();
+        } catch (Exception x) {
+            Console.Error.WriteLine(x);
+        }
         Engine.Frame(Dt);
         return true;
     }

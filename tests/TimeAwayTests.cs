@@ -68,7 +68,7 @@ public class TimeAwayTests
         J7.Restart(p);
         J7.Stages(p, 9);
         J7.Restart(p, 100, () => {
-            PlayerPrefs.SetFloat("TimeSkill", 104);
+            PlayerPrefs.SetFloat("TimeSkill", 105);
             PlayerPrefs.SetFloat("TimeMarchant", 103);
             PlayerPrefs.SetFloat("TimeShopAds", 103);
         });
@@ -86,8 +86,8 @@ public class TimeAwayTests
         Assert.True(FreeGems());
 
         J7.Restart(p, 10, () => {
-            PlayerPrefs.SetFloat("TimeMarchant", 14);
-            PlayerPrefs.SetFloat("TimeShopAds", 14);
+            PlayerPrefs.SetFloat("TimeMarchant", 15);
+            PlayerPrefs.SetFloat("TimeShopAds", 15);
         });
         p.Run("click BtMenu", "click BtTabShop");
         Assert.Null(Play.Find("Merchant"));
