@@ -10,11 +10,10 @@ public class AchievementMerchantTests
     public void CollectingTheTapTierPaysGemsAndMovesToTheNext()
     {
         using var p = new Play();
-        p.Start();
-        J7.Restart(p);
+        p.Restart();
         for (int i = 0; i < 10; i++)
             p.Run("wait 3");
-        J7.TapCats(p);
+        p.TapCats();
         int n = GenerateCatAuto.Instance.ToTalTap;
         Assert.InRange(n, 1, 99);
         p.Run("click BtAchievement");
@@ -24,19 +23,19 @@ public class AchievementMerchantTests
 
         for (int i = 0; i < 300 && GenerateCatAuto.Instance.ToTalTap < 100; i++) {
             p.Run("wait 3");
-            J7.TapCats(p);
+            p.TapCats();
         }
         Assert.NotNull(Play.Find("Canvas/BtAchievement/Badge"));
         p.Run("click BtAchievement", "click BtCollectTap_Total", "wait 3");
-        Assert.Equal(5, J7.Res(99));
+        Assert.Equal(5, Play.Res(99));
         Assert.Equal(1, Play.Find(Taps + "Stars").GetComponent<StarScripts>().NumStar);
         Assert.EndsWith("/1.00K", Play.Label(Taps + "m_LbValue"));
         Assert.Equal("10", Play.Label(Taps + "m_LbValueCollect"));
         Assert.Null(Play.Find("Canvas/BtAchievement/Badge"));
         p.Run("click BtCollectTap_Total", "wait 3");
-        Assert.Equal(5, J7.Res(99));
+        Assert.Equal(5, Play.Res(99));
 
-        J7.Restart(p);
+        p.Restart();
         p.Run("click BtAchievement");
         Assert.Equal(1, Play.Find(Taps + "Stars").GetComponent<StarScripts>().NumStar);
         Assert.EndsWith("/1.00K", Play.Label(Taps + "m_LbValue"));
@@ -46,10 +45,9 @@ public class AchievementMerchantTests
     public void MerchantVideoDoublesGoldForFourHours()
     {
         using var p = new Play();
-        p.Start();
-        J7.Restart(p);
-        J7.Stages(p, 9);
-        J7.Restart(p);
+        p.Restart();
+        p.Stages(9);
+        p.Restart();
         Vector3 at = Play.Find("Merchant").transform.position;
         p.Run(System.FormattableString.Invariant($"tap {at.x} {at.y}"));
         Assert.True(Play.Shown<CatMarchantPopup>());
@@ -57,15 +55,15 @@ public class AchievementMerchantTests
         Assert.Null(Play.Find("Merchant"));
         Assert.StartsWith("03:59:", Play.Label("Canvas/Top/TimeMerchant/LbTime"));
 
-        double gold = J7.Res(1);
+        double gold = Play.Res(1);
         int taps = GenerateCatAuto.Instance.ToTalTap;
-        J7.TapCats(p);
+        p.TapCats();
         p.Run("wait 8");
         Assert.True(GenerateCatAuto.Instance.ToTalTap > taps);
         // Cat 1 earns 1 a tap: each tap pays 2.
-        Assert.Equal(2 * (GenerateCatAuto.Instance.ToTalTap - taps), J7.Res(1) - gold);
+        Assert.Equal(2 * (GenerateCatAuto.Instance.ToTalTap - taps), Play.Res(1) - gold);
 
-        J7.Restart(p, 60);
+        p.Restart("", 60);
         Assert.True(ResourceManager.Instance.m_IsMarchant);
         Assert.StartsWith("03:58:", Play.Label("Canvas/Top/TimeMerchant/LbTime"));
         Assert.Null(Play.Find("Merchant"));

@@ -24,11 +24,7 @@ public class DrawPrestigeRulesTests
     public void EachTypeHasFiveRisingTiersAndTheLastCollectCompletesIt()
     {
         using var p = new Play();
-        p.Start();
-        J7.Restart(p, 0, () => {
-            for (int id = 1; id <= 4; id++)
-                PlayerPrefs.SetInt("AchivementComplete" + id, 1);
-        });
+        p.Restart("AchivementComplete1=1 AchivementComplete2=1 AchivementComplete3=1 AchivementComplete4=1");
         foreach (ACHI_TYPE t in Enum.GetValues(typeof(ACHI_TYPE))) {
             AchivementData[] tiers = AchivementManager.Instance.GetListAchivementItem((int)t);
             Assert.All(tiers, a => Assert.Equal((int)t, a.ConditionId));
@@ -48,7 +44,7 @@ public class DrawPrestigeRulesTests
         AchivementManager.Instance.UpdateValue(ACHI_TYPE.Tap_Total, 1e5);
         Assert.True(collect.m_IsEnable);
         p.Run("click BtCollectTap_Total", "wait 3", "click BtCollectTap_Total", "wait 3");
-        Assert.Equal(100, J7.Res(99));
+        Assert.Equal(100, Play.Res(99));
         Assert.Equal(5, stars.NumStar);
         Assert.False(collect.m_IsEnable);
         Assert.Equal("100.00K/100.00K", Play.Label(taps + "m_LbValue"));
@@ -59,8 +55,7 @@ public class DrawPrestigeRulesTests
     public void PrestigeNeedsTheLastPrestigesGoldAndPaysOnePerTrillionEarned()
     {
         using var p = new Play();
-        p.Start();
-        J7.Restart(p);
+        p.Restart();
         NewManager n = NewManager.Instance;
         ResourceManager r = ResourceManager.Instance;
         r.UpdateResourceValue(1, 1e12 - 1);
@@ -81,7 +76,7 @@ public class DrawPrestigeRulesTests
         r.UpdateResourceValue(1, 0.1e12);
         Assert.True(n.IsCanPrestige);
 
-        J7.Restart(p);
+        p.Restart();
         Assert.Equal(2.5e12, NewManager.Instance.ConditionCurrent);
         Assert.Equal(2.5, NewManager.Instance.EffectCurrent);
         Assert.True(NewManager.Instance.IsCanPrestige);

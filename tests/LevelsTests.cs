@@ -26,14 +26,14 @@ public class LevelsTests
     public void LevelUpPaysTheCostShowsTheNextCatAndMultipliesAttackAtAMilestone()
     {
         using var p = new Play();
-        Saved.Start(p, "ResCurrent1=200 HeroLevel1=8");
+        p.Restart("ResCurrent1=200 HeroLevel1=8", null, 8, 6);
         p.Run("click BtMenu");
         Assert.Equal(Carry.Convert(Cost(10, 8)), Play.Label(Cats + "1/m_LbCost"));
 
         p.Run("click BtLvUpCat1");
         Assert.Equal("Lv 9", Play.Label(Cats + "1/m_LbLv"));
         Assert.Equal("9", Play.Label(Cats + "1/m_LbAtk"));
-        Assert.Equal(200 - Cost(10, 8), Saved.Gold, 6);
+        Assert.Equal(200 - Cost(10, 8), Play.Res(1), 6);
         Assert.Null(Play.Find(Cats + "1/Notice"));
 
         p.Run("click BtLvUpCat1");
@@ -45,19 +45,19 @@ public class LevelsTests
         p.Run("click BtLvUpCat2");
         Assert.Equal("Lv 1", Play.Label(Cats + "2/m_LbLv"));
         double gold = 200 - Cost(10, 8, 2) - 90;
-        Assert.Equal(gold, Saved.Gold, 6);
+        Assert.Equal(gold, Play.Res(1), 6);
         Assert.Equal("810", Play.Label(Cats + "3/m_LbCost"));
         Assert.False(Enabled(Cats + "3/BtLvUpCat3"));
         p.Run("click BtLvUpCat3");
         Assert.Equal("Lv 0", Play.Label(Cats + "3/m_LbLv"));
-        Assert.Equal(gold, Saved.Gold, 6);
+        Assert.Equal(gold, Play.Res(1), 6);
     }
 
     [Fact]
     public void BuyCountChangesTheLabelAndEveryCrewCostAndIsKept()
     {
         using var p = new Play();
-        Saved.Start(p, "ResCurrent1=5000");
+        p.Restart("ResCurrent1=5000", null, 8, 6);
         p.Run("click BtMenu", "click BtTypeBuy", "click BtBuyX10");
         Assert.StartsWith("x10", Play.Label("Canvas/Menu/Cats/TypeBuy/LbTypeBuy"));
         Assert.Equal(Carry.Convert(Cost(10, 1, 10)), Play.Label(Cats + "1/m_LbCost"));
@@ -78,7 +78,7 @@ public class LevelsTests
         Assert.Equal(Carry.Convert(Cost(810, 0, 10)), Play.Label(Cats + "3/m_LbCost"));
         Assert.Equal("x10", Play.Label(Cats + "3/m_LbNumLvUp"));
 
-        Saved.Restart(p);
+        p.Restart("", null, 8, 6);
         p.Run("click BtMenu");
         Assert.StartsWith("x10", Play.Label("Canvas/Menu/Cats/TypeBuy/LbTypeBuy"));
         Assert.Equal(Carry.Convert(Cost(10, 1, 10)), Play.Label(Cats + "1/m_LbCost"));
@@ -89,18 +89,18 @@ public class LevelsTests
     public void UpgradesBoughtOneOrAllApplyTheirEffectsAndAreKept()
     {
         using var p = new Play();
-        Saved.Start(p, "ResCurrent1=10000");
+        p.Restart("ResCurrent1=10000", null, 8, 6);
         p.Run("click BtMenu", "click BtTabUpgrade");
         string effect = Play.Label(Ups + "1/m_LbEffect");
         Assert.Equal("100", Play.Label(Ups + "1/m_LbCost"));
         p.Run("click BtBuyUpgrade1");
-        Assert.Equal(9900, Saved.Gold);
+        Assert.Equal(9900, Play.Res(1));
         Assert.Equal(effect, Play.Label("Canvas/Notice/lb"));
         Assert.Equal("900", Play.Label(Ups + "1/m_LbCost"));
         Assert.Equal(2, HeroManager.Instance.GetHero(1).AtkFinal);
 
         p.Run("click BtBuyAll");
-        Assert.Equal(1000, Saved.Gold);
+        Assert.Equal(1000, Play.Res(1));
         Assert.StartsWith("4", Play.Label("Canvas/Notice/lb"));
         Assert.Equal(4, HeroManager.Instance.GetHero(1).AtkFinal);
         Assert.Equal(35, SkillManager.Instance.GetSkill(1).ActiveTimeFinal);
@@ -111,7 +111,7 @@ public class LevelsTests
         p.Run("click BtTabCats", "click BtLvUpCat1");
         Assert.Equal(Carry.Convert(Cost(10, 2) * 0.9), Play.Label(Cats + "1/m_LbCost"));
 
-        Saved.Restart(p);
+        p.Restart("", null, 8, 6);
         Assert.Equal(1, PlayerPrefs.GetInt("UpgradeBuy205"));
         Assert.Equal(8, HeroManager.Instance.GetHero(1).AtkFinal);
         Assert.Equal(35, SkillManager.Instance.GetSkill(1).ActiveTimeFinal);
@@ -119,7 +119,8 @@ public class LevelsTests
         Assert.Equal("8.10K", Play.Label(Ups + "1/m_LbCost"));
 
         p.Run("quit");
-        Saved.Start(p, "ResCurrent1=1e14");
+        p.Start();
+        p.Restart("ResCurrent1=1e14", null, 8, 6);
         p.Run("click BtMenu", "click BtTabUpgrade");
         for (int i = 0; i < 7; i++)
             p.Run("click BtBuyAll");
@@ -131,13 +132,13 @@ public class LevelsTests
     public void AfterTutorial6MissingGoldIsPaidWithGemsAndTooFewGemsLeadToTheShop()
     {
         using var p = new Play();
-        Saved.Start(p, "ResCurrent1=100 ResCurrent99=60", 6);
+        p.Restart("ResCurrent1=100 ResCurrent99=60", null, 8, 6, Enumerable.Range(0, 19).Where(t => t != 6));
         Assert.True(Play.Shown<TutorialPopup>());
         p.Run("click BtTutorialOK", "click BtMenu", "click BtTabUpgrade", "click BtBuyUpgrade2");
         Assert.False(Play.Shown<PopUpError>());
         p.Run("click BtBuyUpgrade1");
         Assert.True(PlayerPrefs.HasKey("Tutorial6"));
-        Assert.Equal(0, Saved.Gold);
+        Assert.Equal(0, Play.Res(1));
 
         p.Run("click BtBuyUpgrade1");
         Assert.Equal("45", Play.Label("Popups/PopupError(Clone)/LbCost"));
@@ -159,7 +160,8 @@ public class LevelsTests
 
         // Near the list's end a row hides: the gems buy the upgrade once.
         p.Run("quit");
-        Saved.Start(p, "ResCurrent99=1e13 " + string.Join(" ", Enumerable.Range(203, 26).Select(i => "UpgradeBuy" + i + "=1")));
+        p.Start();
+        p.Restart("ResCurrent99=1e13 " + string.Join(" ", Enumerable.Range(203, 26).Select(i => "UpgradeBuy" + i + "=1")), null, 8, 6);
         p.Run("click BtMenu", "click BtTabUpgrade", "click BtBuyUpgrade1", "click BtPayGems", "click BtBuyUpgrade4", "click BtPayGems");
         Assert.Equal(4, UpgradeManager.Instance.m_TotalUpgradeNum);
         Assert.Null(Play.Find(Ups + "4"));

@@ -15,7 +15,7 @@ public class MenuTests
     public void StatsShowTapsPlayTimeSkillUsesUpgradesGoldAndPrestige()
     {
         using var p = new Play();
-        p.StartAfter(AllTutorials);
+        p.Restart(away: null, wait: 0, done: AllTutorials);
         p.Run("wait 5");
         Random.InitState(2);
         int taps = 0;
@@ -42,7 +42,7 @@ public class MenuTests
     public void BothCaptureButtonsShareAnImageOfTheirSizeWithTheTexts()
     {
         using var p = new Play();
-        p.StartAfter(0);
+        p.Restart(away: null, wait: 0, done: new[] { 0 });
         p.Run("wait 5");
         string share = "share: " + W(20001) + " | " + W(9001) + " | image ";
         Assert.Contains(share + "6x8", p.Run("click BtShare", "wait 0.1"));
@@ -53,7 +53,7 @@ public class MenuTests
     public void MenuTabsBackKeyExitAndAdsOnMenus()
     {
         using var p = new Play();
-        p.StartAfter(AllTutorials);
+        p.Restart(away: null, wait: 0, done: AllTutorials);
         p.Run("wait 5");
         Transform btMenu = Play.Find("Canvas/BtMenu").transform;
         Assert.Contains("banner shown", p.Run("click BtMenu"));
@@ -85,7 +85,7 @@ public class MenuTests
     public void DebugPanelGivesGemsAndGoldNextStageAndResetsTheSave()
     {
         using var p = new Play();
-        p.StartAfter(AllTutorials);
+        p.Restart(away: null, wait: 0, done: AllTutorials);
         p.Run("wait 5", "click BtSettings", "click BtGetGem");
         ResourceData gold = ResourceManager.Instance.GetResource(1), gem = ResourceManager.Instance.GetResource(99);
         Assert.Equal(1000, gem.ValueCurrent);

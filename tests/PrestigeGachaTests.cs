@@ -1,50 +1,6 @@
-using System;
-using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
-
-/// <summary>Helpers of the J11–J18 tests: a restart after time away with the tutorials done, stages, taps.</summary>
-static class J7
-{
-    /// <summary>Quits, marks every tutorial done, sets the saved stamp `away` seconds back, starts.</summary>
-    public static void Restart(Play p, double away = 0, Action save = null)
-    {
-        p.Run("quit");
-        save?.Invoke();
-        for (int i = 0; i < 19; i++)
-            PlayerPrefs.SetInt("Tutorial" + i, 1);
-        PlayerPrefs.SetString("TimeSave", ((DateTime.UtcNow - new DateTime(2000, 1, 1)).TotalSeconds - away).ToString(CultureInfo.InvariantCulture));
-        PlayerPrefs.Save();
-        p.Start();
-        p.Run("wait 4");
-    }
-
-    /// <summary>The debug panel's next-stage button, n times.</summary>
-    public static void Stages(Play p, int n)
-    {
-        p.Run("click BtSettings");
-        for (int i = 0; i < n; i++)
-            p.Run("click BtNextStage", "wait 5");
-        p.Run("click BtSettingsClose");
-    }
-
-    public static Cat2[] Cats()
-    {
-        return Engine.Objects().Select(g => g.GetComponent<Cat2>()).Where(c => c != null && c.gameObject.activeInHierarchy).ToArray();
-    }
-
-    public static void TapCats(Play p)
-    {
-        foreach (Cat2 c in Cats())
-            p.Run(FormattableString.Invariant($"tap {c.posCenter.position.x} {c.posCenter.position.y}"));
-    }
-
-    public static double Res(int id)
-    {
-        return ResourceManager.Instance.GetResource(id).ValueCurrent;
-    }
-}
 
 /// <summary>J11 prestige, J12 the draw of a rare cat.</summary>
 public class PrestigeGachaTests
@@ -53,8 +9,7 @@ public class PrestigeGachaTests
     public void PrestigeResetsTheRunAndKeepsTheBonus()
     {
         using var p = new Play();
-        p.Start();
-        J7.Restart(p);
+        p.Restart();
         p.Run("click BtSettings");
         for (int i = 0; i < 60 && !NewManager.Instance.IsCanPrestige; i++)
             p.Run("click BtNextStage", "wait 5");
@@ -67,7 +22,7 @@ public class PrestigeGachaTests
         p.Run("click BtPrestige", "wait 5");
         Assert.Equal(1, NewManager.Instance.PrestigeCount);
         Assert.Equal(1, StageManager.Instance.m_CurrentStage.Id);
-        Assert.Equal(0, J7.Res(1));
+        Assert.Equal(0, Play.Res(1));
         Assert.Equal("0", Play.Label("Canvas/Top/Gold/m_LbValue"));
         Assert.Equal(0, UpgradeManager.Instance.m_FinalUpgradeNum);
         Assert.All(Enumerable.Range(1, 10).Select(HeroManager.Instance.GetHero), h => Assert.Equal(h.LevelBase, h.LevelCurrent));
@@ -75,7 +30,7 @@ public class PrestigeGachaTests
         Assert.Equal(2, HeroManager.Instance.GetHero(1).AtkFinal);
         Assert.False(NewManager.Instance.IsCanPrestige);
 
-        J7.Restart(p);
+        p.Restart();
         p.Run("click BtMenu", "click BtTabNewGame");
         Assert.Equal(1, NewManager.Instance.PrestigeCount);
         Assert.Equal("+100%", Play.Label("Canvas/Menu/NewGame/Bonus/LbEffectCurrent"));
@@ -87,8 +42,7 @@ public class PrestigeGachaTests
     public void DrawRevealsARareCatThatLevelsUpAndWalks()
     {
         using var p = new Play();
-        p.Start();
-        J7.Restart(p);
+        p.Restart();
         p.Run("click BtMenu", "click BtGachaShop", "click BtGacha");
         Assert.Contains("BtGotoShop", p.Run("buttons"));
         p.Run("click BtGotoShop");
@@ -97,7 +51,7 @@ public class PrestigeGachaTests
         p.Run("click BtCloseMenu", "click BtSettings", "click BtGetGem", "click BtSettingsClose", "click BtMenu", "click BtGachaShop");
         UnityEngine.Random.InitState(3);
         p.Run("click BtGacha");
-        Assert.Equal(900, J7.Res(99));
+        Assert.Equal(900, Play.Res(99));
         HeroData cat = Enumerable.Range(11, 10).Select(HeroManager.Instance.GetHero).Single(h => h.LevelCurrent > 0);
         Assert.Equal(1, cat.LevelCurrent);
         Assert.All(Engine.Objects().Select(g => g.GetComponent<CatGacha>()).Where(c => c != null),
@@ -113,10 +67,10 @@ public class PrestigeGachaTests
         Assert.False(Play.Shown<SpineGacha>());
 
         p.Run("click BtGachaShopClose", "click BtCloseMenu");
-        for (int i = 0; i < 30 && !J7.Cats().Any(c => c.IdCat == cat.Id); i++) {
-            J7.TapCats(p);
+        for (int i = 0; i < 30 && !Play.Cats().Any(c => c.IdCat == cat.Id); i++) {
+            p.TapCats();
             p.Run("wait 3");
         }
-        Assert.Contains(J7.Cats(), c => c.IdCat == cat.Id);
+        Assert.Contains(Play.Cats(), c => c.IdCat == cat.Id);
     }
 }

@@ -9,7 +9,7 @@ public class RulesTests
     public void NumbersShortenWithTheTableSuffixes()
     {
         using var p = new Play();
-        Saved.Start(p, "");
+        p.Restart("", null, 8, 6);
         Assert.Equal(new[] { "0", "12.5", "999", "1.00K", "1.23M", "500.00ae", "2.00af", "1.00dr" },
             new[] { 0, 12.5, 999, 1000, 1234567, 5e29, 2e30, 1e300 }.Select(Carry.Convert));
         Assert.Equal("10", Carry.ConvertToPercent(0.1));
@@ -26,7 +26,7 @@ public class RulesTests
     public void CostSumsTheLevelsBoughtWithinTheLevelCapAndAttackFollowsLevelAndRatios()
     {
         using var p = new Play();
-        Saved.Start(p, "HeroLevel1=2995 BuyType=1 ResCurrent1=1e95 HeroLevel11=2");
+        p.Restart("HeroLevel1=2995 BuyType=1 ResCurrent1=1e95 HeroLevel11=2", null, 8, 6);
         HeroData h = HeroManager.Instance.GetHero(2);
         h.CalCost(TYPE_BUY.Buy1, 0);
         Assert.Equal((90.0, 1, false), (h.CostFinal, h.LevelUp, h.IsEnoughResource));
@@ -53,7 +53,7 @@ public class RulesTests
         Assert.Equal("x5", Play.Label("Canvas/Menu/Cats/ItemCat1/m_LbNumLvUp"));
         p.Run("click BtLvUpCat1");
         Assert.Equal("Lv 3000", Play.Label("Canvas/Menu/Cats/ItemCat1/m_LbLv"));
-        Assert.Equal(1, (1e95 - Saved.Gold) / LevelsTests.Cost(10, 2995, 5), 9);
+        Assert.Equal(1, (1e95 - Play.Res(1)) / LevelsTests.Cost(10, 2995, 5), 9);
         Assert.Equal("0", Play.Label("Canvas/Menu/Cats/ItemCat1/m_LbCost"));
     }
 
@@ -62,7 +62,7 @@ public class RulesTests
     {
         using var p = new Play();
         string crew = string.Join(" ", Enumerable.Range(1, 9).Select(i => "HeroLevel" + i + "=10"));
-        Saved.Start(p, crew + " HeroLevel10=9 ResCurrent1=1e10");
+        p.Restart(crew + " HeroLevel10=9 ResCurrent1=1e10", null, 8, 6);
         UpgradeManager u = UpgradeManager.Instance;
         Assert.Equal(new double[] { 2, 8, 1, 1 << 21 }, new[] { u.GetValueUpgradeUnique(5, 20), u.GetValueUpgradeUnique(9, 52),
             u.GetValueUpgradeUnique(10, 24), u.GetValueUpgradeUnique(0, 3000) });
@@ -80,7 +80,7 @@ public class RulesTests
         Assert.EndsWith("200%", Play.Label("Canvas/Notice/lb"));
         Assert.Equal((25, 0f), (h.m_UpgradeCommon.ConditionFinal, h.m_UpgradeCommon.EffectCurrent));
 
-        Saved.Restart(p);
+        p.Restart("", null, 8, 6);
         Assert.Equal(40, HeroManager.Instance.GetHero(1).AtkFinal);
     }
 
@@ -92,7 +92,7 @@ public class RulesTests
     public void StagesSkipToTheFirstUnreachedAndTheGaugeRunsFromThePreviousThreshold()
     {
         using var p = new Play();
-        Saved.Start(p, "");
+        p.Restart("", null, 8, 6);
         ResourceManager r = ResourceManager.Instance;
         r.UpdateResourceValue(1, 50);
         Assert.Equal((1, 0.5f), (Stage, Gauge));

@@ -11,7 +11,7 @@ public class SettingsTests
     public void RemindersFollowTutorial4TheToggleAndTheLanguage()
     {
         using var p = new Play();
-        p.StartAfter(0, 2, 3);
+        p.Restart(away: null, wait: 0, done: new[] { 0, 2, 3 });
         var pending = UM_NotificationController.Pending;
         p.Run("wait 5", "click BtSkill", "wait 31", "wait 3");
         Assert.Empty(pending);
@@ -53,7 +53,7 @@ public class SettingsTests
     public void EnAndJpSwitchEveryLabelAndTheChoiceIsKept()
     {
         using var p = new Play();
-        p.StartAfter(0);
+        p.Restart(away: null, wait: 0, done: new[] { 0 });
         p.Run("wait 5", "click BtSettings");
         Assert.Equal(W(6008).JP, Play.Label("Popups/PopupSettings/Title"));
         p.Run("click BtEN");
@@ -75,7 +75,7 @@ public class SettingsTests
     public void MusicFadesInTurnsOffAndOnKeptAndPlaysTheSkillClip()
     {
         using var p = new Play();
-        p.StartAfter(0, 2, 3, 4);
+        p.Restart(away: null, wait: 0, done: new[] { 0, 2, 3, 4 });
         string[] seen = { };
         for (int i = 0; i < 20 && !seen.Contains("label Loading/lbPercent: 100%"); i++)
             seen = p.Run("wait 0.25");

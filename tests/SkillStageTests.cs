@@ -12,7 +12,7 @@ public class SkillStageTests
     public void TheSkillSpeedsUpSpawningWithItsMusicThenCoolsDownIsKeptAndResetForGems()
     {
         using var p = new Play();
-        Saved.Start(p, "ResCurrent99=60");
+        p.Restart("ResCurrent99=60", null, 8, 6);
         string ready = WordManager.GetText(WordManager.GetWordById(1002));
         string recovery = WordManager.GetText(WordManager.GetWordById(1001)).Replace("[Num]", "");
         AudioSource music = BgMusic.Instance.GetComponent<AudioSource>();
@@ -31,7 +31,7 @@ public class SkillStageTests
         p.Run("click BtSkillTime");
         Assert.Equal(1, ItemSkill.ActiveCount);
 
-        Saved.Restart(p);
+        p.Restart("", null, 8, 6);
         Assert.Null(Play.Find("Canvas/Skill/BtSkill"));
         Assert.StartsWith(recovery, Play.Label(Time));
         p.Run("click BtMenu", "click BtTabShop", "click BtResetSkill", "click BtCloseMenu");
@@ -57,16 +57,16 @@ public class SkillStageTests
     public void GoldEarnedFillsTheGaugeAndAdvancesStagesWithANewMapEveryFifth()
     {
         using var p = new Play();
-        Saved.Start(p, "HeroLevel1=60");
+        p.Restart("HeroLevel1=60", null, 8, 6);
         p.Run("wait 3");
-        Saved.TapCat(p);
+        p.TapCats(Play.Cats(true)[0]);
         p.Run("wait 6");
         Assert.Equal(5, StageManager.Instance.m_CurrentStage.Id);
         Assert.Equal(WordManager.GetText(StageManager.Instance.m_CurrentStage.WordItem), Play.Label("Canvas/Top/LbStage"));
         Assert.Equal((480 - 410) / 250f, Gauge, 2);
         Assert.True(Map("Points1"));
 
-        Saved.TapCat(p);
+        p.TapCats(Play.Cats(true)[0]);
         string[] seen = p.Run("wait 3");
         Assert.Equal(6, StageManager.Instance.m_CurrentStage.Id);
         Assert.Contains("shown StageUpSpine", seen);
@@ -76,11 +76,11 @@ public class SkillStageTests
         p.Run("wait 6");
         Assert.Null(Play.Find("StageUpSpine"));
         Assert.True(Map("Points2") && !Map("Points1"));
-        Assert.NotEmpty(Saved.Cats());
+        Assert.NotEmpty(Play.Cats());
         Assert.Equal(6, GenerateCatAuto.Instance.MaxCat);
         Assert.Equal((960 - 660) / 340f, Gauge, 2);
 
-        Saved.Restart(p);
+        p.Restart("", null, 8, 6);
         Assert.Equal(6, StageManager.Instance.m_CurrentStage.Id);
         Assert.True(Map("Points2"));
     }

@@ -24,20 +24,19 @@ public class TimeAwayTests
     public void TimeAwayBringsCatsAndShortensEveryCountdown()
     {
         using var p = new Play();
-        p.Start();
-        J7.Restart(p);
-        J7.Stages(p, 9);
+        p.Restart();
+        p.Stages(9);
         p.Run("wait 60");
-        J7.Restart(p);
+        p.Restart();
         TapMerchant(p);
         p.Run("click BtMenu", "click BtTabShop", "click BtFreeGems", "wait 6", "click BtCloseMenu", "click BtSkill", "quit");
         float skill = PlayerPrefs.GetFloat("TimeSkill"), merchant = PlayerPrefs.GetFloat("TimeMarchant"), shop = PlayerPrefs.GetFloat("TimeShopAds");
         float played = PlayerPrefs.GetFloat("TimePlay");
         Assert.Equal(300, skill);
 
-        J7.Restart(p, 9);
+        p.Restart("", 9);
         // Stage 10 spawns a cat every 2.73 s: three for 9 s away.
-        Assert.Equal(3, J7.Cats().Length);
+        Assert.Equal(3, Play.Cats().Length);
         p.Run("click BtMenu", "click BtTabShop");
         double s = Left(Skill), m = Left(Merchant), v = Left(Shop);
         Assert.InRange(s, skill - 13, skill - 10);
@@ -64,14 +63,9 @@ public class TimeAwayTests
     public void CooldownsOfThreeSecondsOrLessAreOverAtTheNextStart()
     {
         using var p = new Play();
-        p.Start();
-        J7.Restart(p);
-        J7.Stages(p, 9);
-        J7.Restart(p, 100, () => {
-            PlayerPrefs.SetFloat("TimeSkill", 105);
-            PlayerPrefs.SetFloat("TimeMarchant", 103);
-            PlayerPrefs.SetFloat("TimeShopAds", 103);
-        });
+        p.Restart();
+        p.Stages(9);
+        p.Restart("TimeSkill=105 TimeMarchant=103 TimeShopAds=103", 100);
         p.Run("click BtMenu", "click BtTabShop");
         Assert.NotNull(Play.Find("Canvas/Skill/BtSkillTime"));
         Assert.NotNull(Play.Find("Merchant"));
@@ -79,16 +73,13 @@ public class TimeAwayTests
         Assert.True(FreeGems());
 
         // The ended merchant and shop countdowns stay ended.
-        J7.Restart(p, 10, () => PlayerPrefs.SetFloat("TimeSkill", 13));
+        p.Restart("TimeSkill=13", 10);
         p.Run("click BtMenu", "click BtTabShop");
         Assert.NotNull(Play.Find("Canvas/Skill/BtSkill"));
         Assert.NotNull(Play.Find("Merchant"));
         Assert.True(FreeGems());
 
-        J7.Restart(p, 10, () => {
-            PlayerPrefs.SetFloat("TimeMarchant", 15);
-            PlayerPrefs.SetFloat("TimeShopAds", 15);
-        });
+        p.Restart("TimeMarchant=15 TimeShopAds=15", 10);
         p.Run("click BtMenu", "click BtTabShop");
         Assert.Null(Play.Find("Merchant"));
         Assert.True(ResourceManager.Instance.m_IsMarchant);
@@ -99,10 +90,9 @@ public class TimeAwayTests
     public void PauseShortensEachRunningCooldownOnce()
     {
         using var p = new Play();
-        p.Start();
-        J7.Restart(p);
-        J7.Stages(p, 9);
-        J7.Restart(p);
+        p.Restart();
+        p.Stages(9);
+        p.Restart();
         ItemSkill skill = Play.Find("Canvas/Skill").GetComponent<ItemSkill>();
         p.Run("click BtSkill");
         // 30 s active: a 40 s pause leaves 300 - 40 of the cooldown.

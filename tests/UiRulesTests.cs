@@ -8,7 +8,7 @@ public class UiRulesTests
     public void TutorialsQueueWhileBusyReplayInOrderAndUnlockByTheirKeys()
     {
         using var p = new Play();
-        p.StartAfter(0, 2, 6);
+        p.Restart(away: null, wait: 0, done: new[] { 0, 2, 6 });
         while (TutorialManager.Instance == null)
             p.Run("wait 0.1");
         TutorialManager tm = TutorialManager.Instance;
@@ -43,7 +43,7 @@ public class UiRulesTests
     public void BackClosesTheTopMenuOfTypeOneOrAsksToExit()
     {
         using var p = new Play();
-        p.StartAfter(0, 2, 3, 4, 5, 6, 7, 8, 18);
+        p.Restart(away: null, wait: 0, done: new[] { 0, 2, 3, 4, 5, 6, 7, 8, 18 });
         p.Run("wait 5");
         UIManager ui = UIManager.Instance;
         p.Run("click BtMenu", "click BtSettings");
