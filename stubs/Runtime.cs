@@ -54,28 +54,19 @@ namespace UnityEngine
     {
         static List<Touch> fingers = new List<Touch>();
         static List<KeyCode> keysUp = new List<KeyCode>();
-        static bool mouse;
+        // The host plays fingers only: the mouse stays up.
         public static Vector3 mousePosition { get; private set; }
         public static Touch[] touches { get { return fingers.ToArray(); } }
-        public static int touchCount { get { return fingers.Count; } }
-        public static Touch GetTouch(int index) { return fingers[index]; }
-        public static bool GetMouseButton(int button) { return button == 0 && mouse; }
-        public static bool GetMouseButtonDown(int button) { return button == 0 && mouse; }
+        public static bool GetMouseButton(int button) { return false; }
+        public static bool GetMouseButtonDown(int button) { return false; }
         public static bool GetKeyUp(KeyCode key) { return keysUp.Contains(key); }
         public static void SetTouch(Vector2 screenPosition, TouchPhase phase) { fingers.Add(new Touch { position = screenPosition, phase = phase }); }
         public static void SetKeyUp(KeyCode key) { keysUp.Add(key); }
-
-        public static void SetMouse(Vector2 position, bool down)
-        {
-            mousePosition = position;
-            mouse = down;
-        }
 
         internal static void Clear()
         {
             fingers.Clear();
             keysUp.Clear();
-            mouse = false;
         }
     }
 
@@ -200,28 +191,10 @@ namespace UnityEngine
         public void Apply() { }
     }
 
-    public struct Keyframe
-    {
-        public float time, value;
-        public Keyframe(float time, float value) { this.time = time; this.value = value; }
-    }
-
-    // Straight lines between its keys.
+    // No script gives a curve keys; a curve without keys evaluates to 0, as in Unity.
     public class AnimationCurve
     {
-        readonly Keyframe[] keys;
-        public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
-
-        public float Evaluate(float time)
-        {
-            if (keys.Length == 0)
-                return 0;
-            int i = Array.FindIndex(keys, k => k.time >= time);
-            if (i <= 0)
-                return keys[i < 0 ? keys.Length - 1 : 0].value;
-            Keyframe a = keys[i - 1], b = keys[i];
-            return a.value + (b.value - a.value) * (time - a.time) / (b.time - a.time);
-        }
+        public float Evaluate(float time) { return 0; }
     }
 
     public class AsyncOperation
