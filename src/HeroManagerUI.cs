@@ -55,6 +55,7 @@ public class HeroManagerUI : MonoBehaviour, IListener
 
         EventManager.Instance.AddListener(EVENT_TYPE.UPDATE_RESOURCE, this);
         EventManager.Instance.AddListener(EVENT_TYPE.UPDATE_TYPEBUY, this);
+        EventManager.Instance.AddListener(EVENT_TYPE.UPDATE_UPGRADE, this);
 
     }
 
@@ -71,6 +72,11 @@ public class HeroManagerUI : MonoBehaviour, IListener
                 TYPE_BUY type = (TYPE_BUY)(int)Pram;
                 ChangeTypeBuy(type);
                 break;
+
+            case EVENT_TYPE.UPDATE_UPGRADE:
+                // A cost upgrade changes what the next level-up charges.
+                UpdateCost();
+                break;
         }
     }
     void ChangeTypeBuy(TYPE_BUY type)
@@ -84,11 +90,21 @@ public class HeroManagerUI : MonoBehaviour, IListener
         }
     }
 
-    void UpdateResource(ResourceData res)
+    void UpdateCost()
     {
         for (int i = 0; i < 10; i++) {
+            itemheros[i].UpdateBtUpgrade(m_TypeBuy, resCost, true);
+        }
+    }
+
+    void UpdateResource(ResourceData res)
+    {
+        // Only the currency the crew is paid in changes the buttons.
+        if (res.Id != resCost.Id)
+            return;
+        for (int i = 0; i < 10; i++) {
             // In buy-max mode the amount depends on currency, so the buttons are recalculated on
-            // every resource change.
+            // every change of it.
             if(m_TypeBuy == TYPE_BUY.BuyMax)
                 itemheros[i].UpdateBtUpgrade(m_TypeBuy,res, true);
             else
@@ -172,5 +188,6 @@ public class HeroManagerUI : MonoBehaviour, IListener
         }
         // After prestige the entry at index 1 is shown as the next to unlock.
         itemheros[1].ActiveItem();
+        UpdateCost();
     }
 }

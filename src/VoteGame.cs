@@ -5,12 +5,13 @@ public class VoteGame : MonoBehaviour {
     public StarScripts start;
 
     /// <summary>
-    /// Five stars send the player to the store rating page; anything lower opens the email popup.
+    /// Any answer completes the rating tutorial. Five stars send the player to the store rating
+    /// page; anything lower opens the email popup.
     /// </summary>
     public void OnVote() {
         vote1.OnClosePopup();
+        TutorialManager.Instance.CompleteTutorial();
         if (start.NumStar >= 5) {
-            TutorialManager.Instance.CompleteTutorial();
             GoToShop();
         }else {
             TutorialManager.Instance.ShowSendEmailPopup();

@@ -47,6 +47,7 @@ public class LevelsTests
         double gold = 200 - Cost(10, 8, 2) - 90;
         Assert.Equal(gold, Play.Res(1), 6);
         Assert.Equal("810", Play.Label(Cats + "3/m_LbCost"));
+        p.Run("click BtSettings", "click BtGetGem", "click BtSettingsClose");
         Assert.False(Enabled(Cats + "3/BtLvUpCat3"));
         p.Run("click BtLvUpCat3");
         Assert.Equal("Lv 0", Play.Label(Cats + "3/m_LbLv"));
@@ -108,7 +109,10 @@ public class LevelsTests
         Assert.False(Enabled(Ups + "1/BtBuyUpgrade1"));
         Assert.False(Enabled("Canvas/Menu/Upgrade/BtBuyAll"));
 
-        p.Run("click BtTabCats", "click BtLvUpCat1");
+        p.Run("click BtTabCats");
+        Assert.Equal(Carry.Convert(Cost(10, 1) * 0.9), Play.Label(Cats + "1/m_LbCost"));
+        p.Run("click BtLvUpCat1");
+        Assert.Equal(1000 - Cost(10, 1) * 0.9, Play.Res(1), 6);
         Assert.Equal(Carry.Convert(Cost(10, 2) * 0.9), Play.Label(Cats + "1/m_LbCost"));
 
         p.Restart("", null, 8, 6);

@@ -9,7 +9,7 @@ public class PrestigeGachaTests
     public void PrestigeResetsTheRunAndKeepsTheBonus()
     {
         using var p = new Play();
-        p.Restart();
+        p.Restart("HeroLevel1=8");
         p.Run("click BtSettings");
         for (int i = 0; i < 60 && !NewManager.Instance.IsCanPrestige; i++)
             p.Run("click BtNextStage", "wait 5");
@@ -29,6 +29,8 @@ public class PrestigeGachaTests
         // Cat 1: attack 1 at level 1, doubled by the +100% bonus.
         Assert.Equal(2, HeroManager.Instance.GetHero(1).AtkFinal);
         Assert.False(NewManager.Instance.IsCanPrestige);
+        p.Run("click BtMenu", "click BtTabCats");
+        Assert.Equal(Carry.Convert(LevelsTests.Cost(10, 1)), Play.Label("Canvas/Menu/Cats/ItemCat1/m_LbCost"));
 
         p.Restart();
         p.Run("click BtMenu", "click BtTabNewGame");

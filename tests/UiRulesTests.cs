@@ -25,7 +25,6 @@ public class UiRulesTests
         p.Run("back", "back");
         tm.ShowTutorial(13);
         tm.ShowTutorial(13);
-        tm.ShowTutorial(3);
         Assert.Equal(new[] { TutorialTests.T(13) }, TutorialTests.Through(p));
         Assert.True(PlayerPrefs.HasKey("Tutorial9") && PlayerPrefs.HasKey("Tutorial12"));
         Assert.False(PlayerPrefs.HasKey("Tutorial14"));
@@ -33,8 +32,10 @@ public class UiRulesTests
         Assert.DoesNotContain(seen, l => l.StartsWith("open url"));
         Assert.NotNull(Play.Find("Popups/PopupMail(Clone)"));
         Assert.True(PlayerPrefs.HasKey("Tutorial7"));
-        p.Run("click BtMailClose");
+        Assert.Contains("banner shown", p.Run("click BtMailClose", "click BtMenu"));
+        p.Run("click BtCloseMenu");
         tm.ShowTutorial(14);
+        tm.ShowTutorial(3);
         Assert.Equal(new[] { TutorialTests.T(14), TutorialTests.T(3), "BtSkill" }, TutorialTests.Through(p));
         Assert.Null(Play.Find("Popups/PopupVote(Clone)"));
     }
