@@ -83,10 +83,7 @@ public class HeroManagerUI : MonoBehaviour, IListener
     {
         if (type != m_TypeBuy) {
             m_TypeBuy = type;
-            ResourceData res = ResourceManager.Instance.GetResource(1);
-            for(int i = 0; i < 10; i++) {
-                itemheros[i].UpdateBtUpgrade(m_TypeBuy, res, true);
-            }
+            UpdateCost();
         }
     }
 
