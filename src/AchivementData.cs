@@ -18,8 +18,8 @@ public class AchivementData
         EffectId = int.Parse(item[4]);
         EffectBase = int.Parse(item[5]);
         ConditionId = int.Parse(item[6]);
-        // The only fractional column, parsed with the current culture's number format.
-        ConditionBase = double.Parse(item[7]);
+        // The only fractional column, parsed with the table's own number format.
+        ConditionBase = double.Parse(item[7], System.Globalization.CultureInfo.InvariantCulture);
         // Every record starts as not completed, whatever the row holds.
         IsComplete = 0; ;
 

@@ -53,7 +53,7 @@ public class AchivementManager : MonoBehaviour {
 
     private void LoadCsv() {
         TextAsset KillMonName = Resources.Load("CSV/mst_Achivement") as TextAsset;
-        string[] listP = KillMonName.text.Split('\n');
+        string[] listP = KillMonName.text.TrimEnd().Split('\n');
         // Row 0 is the header, so a file of 11 lines yields 10 entries.
         int numMon = listP.Length - 1;
         achivements = new AchivementData[numMon];
@@ -66,7 +66,7 @@ public class AchivementManager : MonoBehaviour {
 
     private void LoadCsv1() {
         TextAsset KillMonName = Resources.Load("CSV/mst_AchivementCondition") as TextAsset;
-        string[] listP = KillMonName.text.Split('\n');
+        string[] listP = KillMonName.text.TrimEnd().Split('\n');
         int numMon = listP.Length - 1;
         myAchivement = new MyAchivement[numMon];
         for (int i = 1; i < listP.Length; i++) {

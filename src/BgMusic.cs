@@ -59,6 +59,7 @@ public class BgMusic : MonoBehaviour {
         m_OnSound = !m_OnSound;
         if (m_OnSound) {
             m_Start = true;
+            m_CurrentTime = 0;
             // Starts silent so Update can fade the volume up.
             m_Source.volume = 0;
             m_Source.Play();
@@ -111,6 +112,7 @@ public class BgMusic : MonoBehaviour {
     public void StartOnSound() {
         if (m_OnSound) {
             m_Start = true;
+            m_CurrentTime = 0;
             m_Source.volume = 0;
         }
     }

@@ -28,6 +28,7 @@ public class CameraButton : MonoBehaviour
         int w = (int)(pos2.x - pos1.x);
         int h = (int)(pos2.y - pos1.y);
 
+        Destroy(tex);
         tex = new Texture2D(w, h, TextureFormat.RGB24, false);
         tex.ReadPixels(new Rect(pos1.x, pos1.y, w, h), 0, 0);
         tex.Apply();
@@ -43,6 +44,7 @@ public class CameraButton : MonoBehaviour
         yield return new WaitForEndOfFrame();
 
         // Full-screen path: the whole screen is captured from its bottom-left corner.
+        Destroy(tex);
         tex = new Texture2D(Screen.width, Screen.height, TextureFormat.RGB24, false);
         tex.ReadPixels(new Rect(0, 0, Screen.width, Screen.height), 0, 0);
         tex.Apply();

@@ -48,7 +48,7 @@ public class Carry : MonoBehaviour
         TextAsset itemList = Resources.Load("CSV/mst_Carry") as TextAsset;
 
         // Row 0 is a header, so file row i fills slot i-1.
-        string[] txt = itemList.text.Split('\n');
+        string[] txt = itemList.text.TrimEnd().Split('\n');
 
         for (int i = 1; i < txt.Length; i++)
         {
@@ -134,8 +134,8 @@ public class Carry : MonoBehaviour
 
                 temp = Math.Round(temp, 2);
                 // Rounding can reach 1000, as 999.999 does. It moves to the next suffix as 1.00,
-                // assuming that entry is 1000 times larger.
-                if (temp >= 1000)
+                // assuming that entry is 1000 times larger; the last suffix has none after it.
+                if (temp >= 1000 && i + 1 < lb.Length)
                 {
                     temp = 1;
                     i = i + 1;

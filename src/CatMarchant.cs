@@ -142,6 +142,8 @@ public class CatMarchant : MonoBehaviour, IListener
             lbTime.text = Common.ConvetToHour(m_TimeCooldown);
             if (m_TimeCooldown <= 0)
             {
+                m_IsCooldown = false;
+                SaveTime(0);
                 TimeCatMarchant.SetActive(false);
                 ResourceManager.Instance.m_IsMarchant = false;
                 ShowCatMarchant();

@@ -30,6 +30,7 @@ public class CostItem : MonoBehaviour {
 	public void SetCost(Sprite sp1, float value1, Sprite sp2, float value2)
 	{
 		if(value1>= 0) {
+			go1.SetActive(true);
 			txt1.text = Common.ConvertNumber(value1);
 			icon1.sprite = sp1;
 			if(value2 >= 0) {

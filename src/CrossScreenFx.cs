@@ -51,6 +51,7 @@ public class CrossScreenFx : MonoBehaviour {
 		sourcePt.z = 0;
 		
 		firing = true;
+		timer = 0;
 		
 		// curveCtrls must not be empty, and the upper bound is exclusive.
 		int n = Random.Range(0, curveCtrls.Length);

@@ -24,7 +24,7 @@ public class ExpReset : MonoBehaviour
             // At 0.75 per second a full bar drains in about 1.33 seconds.
             img.fillAmount -= Time.deltaTime * 0.75f;
             img1.fillAmount -= Time.deltaTime * 0.75f;
-            img1.color = Color.Lerp(color1, color2, img1.fillAmount);
+            img1.color = Color.Lerp(color2, color1, img1.fillAmount);
             if (img.fillAmount <= 0)
             {
                 img1.color = color2;

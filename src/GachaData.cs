@@ -13,9 +13,8 @@ public class GachaData
         EffectClass = int.Parse(item[3]);
         EffectId = int.Parse(item[4]);
         EffectBase = int.Parse(item[5]);
-        // Parsed with the current culture's number format, so the row's decimal separator must
-        // match it.
-        Probability = float.Parse(item[6]);
+        // Parsed with the table's own number format, whatever the device's culture.
+        Probability = float.Parse(item[6], System.Globalization.CultureInfo.InvariantCulture);
     }
 
 

@@ -9,7 +9,7 @@ public class GachaManager : MonoBehaviour
 
     public static GachaManager Instance {
         get { return instance; }
-        set { value = instance; }
+        set { instance = value; }
     }
 
     void Awake()
@@ -29,9 +29,9 @@ public class GachaManager : MonoBehaviour
     void LoadCsv()
     {
         TextAsset loadtext = Resources.Load("CSV/mst_Gacha") as TextAsset;
-        // Row 0 is the header, so the array holds one entry per line after it; a trailing newline
-        // yields a last row built from an empty line.
-        string[] strs = loadtext.text.Split('\n');
+        // Row 0 is the header, so the array holds one entry per line after it; trailing line breaks
+        // are dropped first.
+        string[] strs = loadtext.text.TrimEnd().Split('\n');
         int lengthArr = strs.Length - 1;
         gachas = new GachaData[lengthArr];
         for (int i = 1; i < strs.Length; i++) {
@@ -54,16 +54,17 @@ public class GachaManager : MonoBehaviour
         sum = 0;
         for (int i = 0; i < gachas.Length; i++) {
             sum += gachas[i].Probability;
-            if (ran < sum)
+            // The inclusive float roll can equal the total: it falls to the last entry.
+            if (ran < sum || i == gachas.Length - 1)
                 return gachas[i];
         }
-        // Reached only when the table is empty or every weight is zero.
+        // Reached only when the table is empty.
         return null;
     }
     void LoadCsvGachaShop()
     {
         TextAsset loadtext = Resources.Load("CSV/mst_GachaShop") as TextAsset;
-        string[] strs = loadtext.text.Split('\n');
+        string[] strs = loadtext.text.TrimEnd().Split('\n');
         int lengthArr = strs.Length - 1;
         gachashops = new GachaShop[lengthArr];
         for (int i = 1; i < strs.Length; i++) {

@@ -63,7 +63,7 @@ public class GenerateCatAuto : MonoBehaviour
         // The first row is a header. Row i fills spData[i - 1], which is later indexed by hero Id
         // - 1.
         TextAsset data = Resources.Load("mst_spine") as TextAsset;
-        string[] lstRow = data.text.Split("\n"[0]);
+        string[] lstRow = data.text.TrimEnd().Split("\n"[0]);
         int numberRow = lstRow.Length - 1;
         spData = new SpineData[numberRow];
 

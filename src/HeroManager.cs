@@ -28,7 +28,7 @@ public class HeroManager : MonoBehaviour, IListener
 
     public static HeroManager Instance {
         get { return instance; }
-        set { value = instance; }
+        set { instance = value; }
     }
 
     void Awake()
@@ -53,7 +53,7 @@ public class HeroManager : MonoBehaviour, IListener
     void LoadCsv()
     {
         TextAsset loadtext = Resources.Load("CSV/mst_Hero") as TextAsset;
-        string[] strs = loadtext.text.Split('\n');
+        string[] strs = loadtext.text.TrimEnd().Split('\n');
         int lengthArr = strs.Length - 1;
         heros = new HeroData[lengthArr];
         for (int i = 1; i < strs.Length; i++) {
@@ -255,8 +255,8 @@ public class HeroManager : MonoBehaviour, IListener
                 heros[i].UpAtkRatio *= up;
             }
         }
-        CalAtkAll();
         CalNumHero();
+        CalAtkAll();
         // Only the character that levelled is saved here.
         SaveHeroLevel(hero);
     }
@@ -336,8 +336,8 @@ public class HeroManager : MonoBehaviour, IListener
             }
         }
         CalNumHero();
-        CalValueBuyGold();
         CalAllAtkTotal();
+        CalValueBuyGold();
         EventManager.Instance.PostNotification(EVENT_TYPE.UPDATE_UI_HERO, this, 0);//0= update all
     }
 

@@ -21,7 +21,7 @@ public class HeroManagerUI : MonoBehaviour, IListener
 
     public static HeroManagerUI Instance {
         get { return instance; }
-        set { value = instance; }
+        set { instance = value; }
     }
 
     void Awake()

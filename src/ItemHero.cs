@@ -37,6 +37,7 @@ public class ItemHero : MonoBehaviour, IListener
         Index = index;
         m_ImgIcon.sprite = icon;
         heroData = herodata;
+        m_IsActive = isactive;
         // Only heroes of sub-class 202 get the upgrade button and the gauge set here; the others
         // keep what the prefab shows.
         if (herodata.HeroClassSub == 202)
@@ -47,7 +48,6 @@ public class ItemHero : MonoBehaviour, IListener
             // level 15 between 10 and 20 gives 0.5.
             m_GaugeUpgrade.fillAmount = (float)(heroData.LevelCurrent - a) / (heroData.UpgradeUnique.ConditionFinal - a);
         }
-        m_IsActive = isactive;
         gameObject.SetActive(isactive);
 
         UpdateName();

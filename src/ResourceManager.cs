@@ -28,7 +28,7 @@ public class ResourceManager : MonoBehaviour
 	private void LoadCsv ()
 	{
 		TextAsset data = Resources.Load ("CSV/mst_Resource") as TextAsset;
-		string[] arr = data.text.Split ('\n');
+		string[] arr = data.text.TrimEnd().Split ('\n');
 		int num = arr.Length - 1;
 		resourceDatas = new ResourceData[num];
 		for (int i = 1; i < arr.Length; i++) {

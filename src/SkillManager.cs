@@ -29,9 +29,8 @@ public class SkillManager : MonoBehaviour, IListener
     private void LoadCsv()
     {
         TextAsset bindata = Resources.Load("CSV/mst_Skill") as TextAsset;
-        string[] data = bindata.text.Split(new char[] { '\n' });
-        // Row 0 is the header. A trailing newline yields a final empty row that still becomes a
-        // SkillData.
+        string[] data = bindata.text.TrimEnd().Split(new char[] { '\n' });
+        // Row 0 is the header. Trailing line breaks are dropped first, so no empty row is read.
         int count = data.Length - 1;
         skills = new SkillData[count];
 

@@ -70,7 +70,7 @@ public class StageManager : MonoBehaviour, IListener
     private void LoadCsv()
     {
         TextAsset bindata = Resources.Load("CSV/mst_stage") as TextAsset;
-        string[] data = bindata.text.Split(new char[] { '\n' });
+        string[] data = bindata.text.TrimEnd().Split(new char[] { '\n' });
         int count = data.Length - 1;
         stages = new StageData[count];
 

@@ -35,6 +35,8 @@ public class TimeManager : MonoBehaviour
         dt1 = new DateTime(2000, 1, 1, 0, 0, 0);
         DateTime nowUTC = DateTime.Now.ToUniversalTime();
         timeStart = (double)(nowUTC.Subtract(dt1)).TotalSeconds;
+        // A resume before Start (as at launch) measures from now: timeLeft holds the time away.
+        timesave = timeStart;
         timePlay = 0;
 
 

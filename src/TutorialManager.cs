@@ -108,7 +108,7 @@ public class TutorialManager : MonoBehaviour {
                         {
                             Show(id);
                         }
-                        else {
+                        else if (!lstNext.Contains(id)) {
                             lstNext.Add(id);
                         }
                     }

@@ -35,13 +35,13 @@ public class UpgradeManager : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Row 0 is a header and is skipped, so 11 lines give 10 upgrades. A trailing newline leaves an
-	/// empty last element that is still passed to UpgradeData.
+	/// Row 0 is a header and is skipped, so 11 lines give 10 upgrades. Trailing line breaks are
+	/// dropped first.
 	/// </summary>
 	void LoadCsv()
 	{
 		TextAsset bindata = Resources.Load("CSV/mst_Upgrade") as TextAsset;
-		string[] data = bindata.text.Split("\n"[0]);
+		string[] data = bindata.text.TrimEnd().Split("\n"[0]);
 		int i = data.Length - 1;
 		upgrades = new UpgradeData[i];
 		

@@ -3,6 +3,7 @@ using UnityEngine.UI;
 
 public class testScroll : MonoBehaviour {
 
+    [SerializeField]
     ScrollRect scroll;
 
     bool _jump;
