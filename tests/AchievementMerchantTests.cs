@@ -1,4 +1,6 @@
+using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 /// <summary>J13 achievements, J14 the cat merchant.</summary>
@@ -67,5 +69,16 @@ public class AchievementMerchantTests
         Assert.True(ResourceManager.Instance.m_IsMarchant);
         Assert.StartsWith("03:58:", Play.Label("Canvas/Top/TimeMerchant/LbTime"));
         Assert.Null(Play.Find("Merchant"));
+
+        // A countdown that ends in play brings the merchant back, stops (its hidden label stays at zero) and is kept as ended.
+        p.Restart("TimeMarchant=8");
+        Assert.Null(Play.Find("Merchant"));
+        p.Run("wait 8");
+        Assert.NotNull(Play.Find("Merchant"));
+        Assert.False(ResourceManager.Instance.m_IsMarchant);
+        p.Run("wait 3");
+        Assert.Equal("00:00:00", Engine.Objects().Single(g => Engine.PathOf(g) == "Canvas/Top/TimeMerchant/LbTime").GetComponent<Text>().text);
+        p.Restart();
+        Assert.NotNull(Play.Find("Merchant"));
     }
 }

@@ -47,6 +47,8 @@ public class LevelsTests
         double gold = 200 - Cost(10, 8, 2) - 90;
         Assert.Equal(gold, Play.Res(1), 6);
         Assert.Equal("810", Play.Label(Cats + "3/m_LbCost"));
+        // 100 gems buy the crew attack (20 + 5) per owned cat, times 1000.
+        Assert.Equal(12500, HeroManager.Instance.m_ValueBuyGold);
         p.Run("click BtSettings", "click BtGetGem", "click BtSettingsClose");
         Assert.False(Enabled(Cats + "3/BtLvUpCat3"));
         p.Run("click BtLvUpCat3");

@@ -28,6 +28,7 @@ public class PrestigeGachaTests
         Assert.All(Enumerable.Range(1, 10).Select(HeroManager.Instance.GetHero), h => Assert.Equal(h.LevelBase, h.LevelCurrent));
         // Cat 1: attack 1 at level 1, doubled by the +100% bonus.
         Assert.Equal(2, HeroManager.Instance.GetHero(1).AtkFinal);
+        Assert.Equal(2000, HeroManager.Instance.m_ValueBuyGold);
         Assert.False(NewManager.Instance.IsCanPrestige);
         p.Run("click BtMenu", "click BtTabCats");
         Assert.Equal(Carry.Convert(LevelsTests.Cost(10, 1)), Play.Label("Canvas/Menu/Cats/ItemCat1/m_LbCost"));
