@@ -142,7 +142,8 @@ public class TutorialManager : MonoBehaviour {
     }
     public void NextStep()
     {
-        if (isBusy)
+        // During ShowNext's wait isBusy is held, but the current tutorial is already done.
+        if (isBusy && !PlayerPrefs.HasKey(Common.KeyTutorial + currentId))
         {
             m_Tutorials[currentId].NextStep();
         }

@@ -41,6 +41,16 @@ public class UiRulesTests
     }
 
     [Fact]
+    public void APressWhileTheNextTutorialIsHandedOnWorksAsUsual()
+    {
+        // Tutorial 6 waits for 2, so the rating answer hands it on after half a second.
+        using var p = new Play();
+        p.Restart("HeroLevel1=8 StageCurrent=6 ResCurrent1=5000", done: new[] { 0, 3, 4, 5, 8, 18 });
+        Assert.Equal(new[] { TutorialTests.T(9) }, TutorialTests.Through(p));
+        Assert.Contains("shown Canvas/Menu", p.Run("click BtStar5", "click BtVote", "click BtMenu"));
+    }
+
+    [Fact]
     public void BackClosesTheTopMenuOfTypeOneOrAsksToExit()
     {
         using var p = new Play();
