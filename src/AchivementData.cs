@@ -21,7 +21,7 @@ public class AchivementData
         // The only fractional column, parsed with the table's own number format.
         ConditionBase = double.Parse(item[7], System.Globalization.CultureInfo.InvariantCulture);
         // Every record starts as not completed, whatever the row holds.
-        IsComplete = 0; ;
+        IsComplete = 0;
 
     }
 

@@ -45,34 +45,34 @@ public class AchivementManager : MonoBehaviour {
 
     public void LoadInAwake() {
         //--Load CSV
-        LoadCsv1();
+        LoadCsvCondition();
         LoadCsv();
         //--load other data
         LoadOtherData();
     }
 
     private void LoadCsv() {
-        TextAsset KillMonName = Resources.Load("CSV/mst_Achivement") as TextAsset;
-        string[] listP = KillMonName.text.TrimEnd().Split('\n');
+        TextAsset data = Resources.Load("CSV/mst_Achivement") as TextAsset;
+        string[] rows = data.text.TrimEnd().Split('\n');
         // Row 0 is the header, so a file of 11 lines yields 10 entries.
-        int numMon = listP.Length - 1;
-        achivements = new AchivementData[numMon];
-        for (int i = 1; i < listP.Length; i++) {
-            string[] recoMon = listP[i].Split(',');
-            AchivementData morder = new AchivementData(recoMon);
-            achivements[i - 1] = morder;
+        int count = rows.Length - 1;
+        achivements = new AchivementData[count];
+        for (int i = 1; i < rows.Length; i++) {
+            string[] row = rows[i].Split(',');
+            AchivementData achivement = new AchivementData(row);
+            achivements[i - 1] = achivement;
         }
     }
 
-    private void LoadCsv1() {
-        TextAsset KillMonName = Resources.Load("CSV/mst_AchivementCondition") as TextAsset;
-        string[] listP = KillMonName.text.TrimEnd().Split('\n');
-        int numMon = listP.Length - 1;
-        myAchivement = new MyAchivement[numMon];
-        for (int i = 1; i < listP.Length; i++) {
-            string[] recoMon = listP[i].Split(',');
-            MyAchivement morder = new MyAchivement(recoMon);
-            myAchivement[i - 1] = morder;
+    private void LoadCsvCondition() {
+        TextAsset data = Resources.Load("CSV/mst_AchivementCondition") as TextAsset;
+        string[] rows = data.text.TrimEnd().Split('\n');
+        int count = rows.Length - 1;
+        myAchivement = new MyAchivement[count];
+        for (int i = 1; i < rows.Length; i++) {
+            string[] row = rows[i].Split(',');
+            MyAchivement achivement = new MyAchivement(row);
+            myAchivement[i - 1] = achivement;
         }
     }
 
@@ -84,17 +84,17 @@ public class AchivementManager : MonoBehaviour {
     /// <summary>
     /// ---------------------------save load achivemen--------------------------
     /// </summary>
-    /// <param name="hero"></param>
-    public void SaveAchivement(AchivementData hero) {
+    /// <param name="achivement"></param>
+    public void SaveAchivement(AchivementData achivement) {
         // One key per tier id, e.g. "AchivementComplete12".
-        PlayerPrefs.SetInt(KeySaveComplete + hero.Id, hero.IsComplete);
+        PlayerPrefs.SetInt(KeySaveComplete + achivement.Id, achivement.IsComplete);
     }
 
-    private void LoadAchivement(AchivementData hero) {
+    private void LoadAchivement(AchivementData achivement) {
         // Tiers with no saved key keep the completion value parsed from the CSV.
-        if (PlayerPrefs.HasKey(KeySaveComplete + hero.Id)) {
-            int isComplete = PlayerPrefs.GetInt(KeySaveComplete + hero.Id);
-            hero.IsComplete = isComplete;
+        if (PlayerPrefs.HasKey(KeySaveComplete + achivement.Id)) {
+            int isComplete = PlayerPrefs.GetInt(KeySaveComplete + achivement.Id);
+            achivement.IsComplete = isComplete;
         }
     }
 

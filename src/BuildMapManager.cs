@@ -28,9 +28,7 @@ public class BuildMapManager : MonoBehaviour {
     /// </summary>
     public void BuildMap(int stageId)
     {
-        int x = stageId;
-        float a = x / 5f;
-        int index = (int)Mathf.Floor(a);
+        int index = (int)Mathf.Floor(stageId / 5f);
 
         if (PosObject != null)
         {

@@ -67,8 +67,6 @@ public class Carry : MonoBehaviour
 
     public static string Convert(double x)
     {
-        string s = string.Empty;
-
         int index = 0;
         // The coarse search steps back by 10 to choose a block. The fine search then finds the
         // largest threshold not above x.
@@ -90,9 +88,7 @@ public class Carry : MonoBehaviour
 
                 temp = Math.Round(temp, 2);
 
-                s = string.Format("{0:#.00}{1}", temp, lb[i]);
-
-                return s;
+                return string.Format("{0:#.00}{1}", temp, lb[i]);
             }
         }
 
@@ -102,17 +98,13 @@ public class Carry : MonoBehaviour
 
     public static string ConvertToPercent(double x)
     {
-        string s = string.Empty;
-
         // Formats a fraction as a percentage, so 0.5 becomes 50.
         x *= 100;
 
-        s = Convert(x);
-
-        return s;
+        return Convert(x);
     }
 
-    public static MyString Convert1(double x)
+    public static MyString ConvertSplit(double x)
     {
         MyString s;
 

@@ -17,7 +17,7 @@ public class ItemResource : MonoBehaviour, IListener
 		case EVENT_TYPE.UPDATE_RESOURCE:
 			ResourceData res = Pram as ResourceData;
 			if (res.Id == Id) {
-				MyString v = Carry.Convert1 (this.res.ValueCurrent);
+				MyString v = Carry.ConvertSplit (this.res.ValueCurrent);
 				m_LbValue.text = v.s1;
 				m_LbValue1.text = v.s2;
 			}
@@ -27,7 +27,7 @@ public class ItemResource : MonoBehaviour, IListener
 	private void GetResourceData ()
 	{
 		res = ResourceManager.Instance.GetResource (Id);
-		MyString v = Carry.Convert1 (res.ValueCurrent);
+		MyString v = Carry.ConvertSplit (res.ValueCurrent);
 		m_LbValue.text = v.s1;
 		m_LbValue1.text = v.s2;
 	}

@@ -47,10 +47,9 @@ public class LoadSceneObj : MonoBehaviour
         }
         if(prestige == 0 && PlayerPrefs.HasKey("StageCurrent")){
             int stageId = PlayerPrefs.GetInt("StageCurrent");
-            float temp = stageId/5f;
             // Before prestige, one more backdrop unlocks every 5 stages, e.g. stage 12 gives
             // indices 0 to 2.
-            maxBg = Mathf.Min((int)Mathf.Floor(temp), bgs.Length - 1);
+            maxBg = Mathf.Min((int)Mathf.Floor(stageId/5f), bgs.Length - 1);
         }
         // The int overload of Random.Range excludes the maximum, hence the +1.
         int index = Random.Range(0, maxBg+1);
@@ -102,10 +101,10 @@ public class LoadSceneObj : MonoBehaviour
     
     void UpdateUI(){
         // progress stops at 0.9 until activation, so adding 0.1 lets the bar reach 100%.
-        float _Percent = async.progress+0.1f;
+        float percent = async.progress+0.1f;
         // Smoothing makes the bar approach the target, and the clamp stops it at exactly 1 so the
         // fade can start.
-        lerpValue = Mathf.Lerp(lerpValue, _Percent, Time.deltaTime * SceneSmoothLoad);
+        lerpValue = Mathf.Lerp(lerpValue, percent, Time.deltaTime * SceneSmoothLoad);
         if (lerpValue > 1.0f)
         {
             lerpValue = 1.0f;

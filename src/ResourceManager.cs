@@ -28,13 +28,13 @@ public class ResourceManager : MonoBehaviour
 	private void LoadCsv ()
 	{
 		TextAsset data = Resources.Load ("CSV/mst_Resource") as TextAsset;
-		string[] arr = data.text.TrimEnd().Split ('\n');
-		int num = arr.Length - 1;
-		resourceDatas = new ResourceData[num];
-		for (int i = 1; i < arr.Length; i++) {
-			string[] arr2 = arr [i].Split (',');
-			ResourceData re = new ResourceData (arr2);
-			resourceDatas [i - 1] = re;
+		string[] rows = data.text.TrimEnd().Split ('\n');
+		int count = rows.Length - 1;
+		resourceDatas = new ResourceData[count];
+		for (int i = 1; i < rows.Length; i++) {
+			string[] row = rows [i].Split (',');
+			ResourceData res = new ResourceData (row);
+			resourceDatas [i - 1] = res;
 		}
 	}
 	private bool m_IsUpdateRes = false;

@@ -42,8 +42,8 @@ public class UpgradeManager : MonoBehaviour {
 	{
 		TextAsset bindata = Resources.Load("CSV/mst_Upgrade") as TextAsset;
 		string[] data = bindata.text.TrimEnd().Split("\n"[0]);
-		int i = data.Length - 1;
-		upgrades = new UpgradeData[i];
+		int count = data.Length - 1;
+		upgrades = new UpgradeData[count];
 		
 		int cUnique = 0;
 		int cCommon = 0;

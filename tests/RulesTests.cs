@@ -14,11 +14,11 @@ public class RulesTests
             new[] { 0, 12.5, 999, 1000, 1234567, 5e29, 2e30, 1e300 }.Select(Carry.Convert));
         Assert.Equal("10", Carry.ConvertToPercent(0.1));
         Assert.Equal("800", Carry.ConvertToPercent(8));
-        MyString s = Carry.Convert1(999999);
+        MyString s = Carry.ConvertSplit(999999);
         Assert.Equal(("1.00", "M"), (s.s1, s.s2));
-        s = Carry.Convert1(1500);
+        s = Carry.ConvertSplit(1500);
         Assert.Equal(("1.50", "K"), (s.s1, s.s2));
-        s = Carry.Convert1(999.9);
+        s = Carry.ConvertSplit(999.9);
         Assert.Equal(("999", ""), (s.s1, s.s2));
     }
 
