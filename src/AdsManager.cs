@@ -35,7 +35,7 @@ public class AdsManager : MonoBehaviour
 
     void Start()
     {
-        // With manual precaching, ads are fetched through RequestVieo here rather than ahead of
+        // With manual precaching, ads are fetched through RequestVideo here rather than ahead of
         // time.
         Fyber.With(appid).WithManualPrecaching().Start();
         FyberCallback.AdAvailable += HandleAdAvailable;
@@ -123,7 +123,7 @@ public class AdsManager : MonoBehaviour
         rewardedVideoAd = null;
     }
 
-    public void RequestVieo()
+    public void RequestVideo()
     {
         RewardedVideoRequester.Create().NotifyUserOnCompletion(false).Request();
     }
@@ -139,7 +139,7 @@ public class AdsManager : MonoBehaviour
             m_ShowWhenCompleteRequest = true;
 
             UIManager.Instance.ShowLoading(true);
-            RequestVieo();
+            RequestVideo();
         }
     }
 

@@ -13,7 +13,7 @@ public class CameraButton : MonoBehaviour
         if (!m_IsFullScreen)
             StartCoroutine(CaptureScreen());
         else
-            StartCoroutine(CaptureScreen1());
+            StartCoroutine(CaptureFullScreen());
     }
 
     public IEnumerator CaptureScreen()
@@ -39,7 +39,7 @@ public class CameraButton : MonoBehaviour
         UM_ShareUtility.ShareMedia(WordManager.GetText(WordManager.GetWordById(20001)), WordManager.GetText(WordManager.GetWordById(9001)), tex);
     }
 
-    public IEnumerator CaptureScreen1()
+    public IEnumerator CaptureFullScreen()
     {
         yield return new WaitForEndOfFrame();
 

@@ -13,7 +13,7 @@ public class Cat2 : MonoBehaviour
     public int IdCat;
     public Transform posCenter;
     public SkeletonAnimation m_Animation;
-    HeroData Atk;
+    HeroData m_Hero;
 
     string aniAppear = "animation6";
     string aniWalk = "animation5";
@@ -134,7 +134,7 @@ public class Cat2 : MonoBehaviour
                 {
                     // isGetGold is true only for a tapped cat, so cats sent out by Prestige or
                     // MoveOut pay nothing.
-                    PoolCoin.Instance.Show(transform.position, Atk.AtkFinal, true);
+                    PoolCoin.Instance.Show(transform.position, m_Hero.AtkFinal, true);
                 }
             }
         }
@@ -182,23 +182,23 @@ public class Cat2 : MonoBehaviour
     {
         int index = Random.Range(0, aniWaits.Length);
         bool loop = false;
-        float m_time = 0;
+        float waitTime = 0;
         switch (index)
         {
             case 0:
-                m_time = m_SpineData.Time1;
+                waitTime = m_SpineData.Time1;
                 loop = m_SpineData.Loop1;
                 break;
             case 1:
-                m_time = m_SpineData.Time2;
+                waitTime = m_SpineData.Time2;
                 loop = m_SpineData.Loop2;
                 break;
             case 2:
-                m_time = m_SpineData.Time3;
+                waitTime = m_SpineData.Time3;
                 loop = m_SpineData.Loop3;
                 break;
             default:
-                m_time = m_SpineData.Time4;
+                waitTime = m_SpineData.Time4;
                 loop = m_SpineData.Loop4;
                 break;
         }
@@ -206,12 +206,12 @@ public class Cat2 : MonoBehaviour
         m_Animation.state.SetAnimation(0, aniWaits[index], loop);
         m_isPause = true;
         m_currentTime = 0;
-        m_maxTime = m_time;
+        m_maxTime = waitTime;
     }
 
     public void Appear(Pointer p, SpineData sp, bool isUserSkill, HeroData hero)
     {
-        Atk = hero;
+        m_Hero = hero;
         gameObject.SetActive(true);
         // A new cat starts on the background layer at order 2 until the appear animation finishes.
         render.sortingLayerName = LayerBg;
@@ -221,11 +221,11 @@ public class Cat2 : MonoBehaviour
         GetNextPoint();
 
         // The appear animation takes 1.167 s, or 0.6 s when the skill plays it at double speed.
-        float m_time = 1.167f;
+        float appearTime = 1.167f;
 
         if (isUserSkill)
         {
-            m_time = 0.6f;
+            appearTime = 0.6f;
             m_Animation.timeScale = 2;
         }
         else
@@ -237,7 +237,7 @@ public class Cat2 : MonoBehaviour
 
 
         m_currentTime = 0;
-        m_maxTime = m_time;
+        m_maxTime = appearTime;
         m_isAppear = true;
     }
 

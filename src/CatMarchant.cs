@@ -36,11 +36,11 @@ public class CatMarchant : MonoBehaviour, IListener
     {
         instance = this;
         TimeCatMarchant.SetActive(false);
-        StartCoroutine(Start1());
+        StartCoroutine(LateStart());
         EventManager.Instance.AddListener(EVENT_TYPE.VIDEOADS_COMPLETE, this);
     }
 
-    System.Collections.IEnumerator Start1()
+    IEnumerator LateStart()
     {
         yield return new WaitForEndOfFrame();
         // The merchant appears only from stage 10 onward or after a prestige.
@@ -78,10 +78,10 @@ public class CatMarchant : MonoBehaviour, IListener
     }
 
 
-    void VideoAdsComplete(bool sender){
+    void VideoAdsComplete(bool isComplete){
         // The reward applies only if the ad finished and was requested by the merchant. The wait
         // flag is cleared in every case, so later ads do not trigger it.
-        if(sender && m_IsWaitAdsComplete){
+        if(isComplete && m_IsWaitAdsComplete){
             TimeCatMarchant.SetActive(true);
             ResourceManager.Instance.m_IsMarchant = true;
             m_IsCooldown = true;
@@ -120,12 +120,12 @@ public class CatMarchant : MonoBehaviour, IListener
 
 
     float GetTimeSave(){
-        float a = 0;
+        float time = 0;
         if (PlayerPrefs.HasKey(m_KeySaveTime))
         {
-            a =  PlayerPrefs.GetFloat(m_KeySaveTime);
+            time = PlayerPrefs.GetFloat(m_KeySaveTime);
         }
-        return a;
+        return time;
     }
 
     void SaveTime(float t)

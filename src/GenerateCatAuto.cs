@@ -117,7 +117,7 @@ public class GenerateCatAuto : MonoBehaviour
                 }
             }
 
-            Cat2 c = Instantiate(cats[index], HeroPoint.transform.position, Quaternion.identity) as Cat2;
+            Cat2 c = Instantiate(cats[index], HeroPoint.transform.position, Quaternion.identity);
             c.IdCat = Hero.Id;
             c.Appear(HeroPoint, spData[index], m_IsUseSkill, Hero);
             lstCat.Add(c);
@@ -199,14 +199,14 @@ public class GenerateCatAuto : MonoBehaviour
         {
             Vector2 touchPos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
             bool isCreateEffect = true;
-            List<RaycastResult> a = new List<RaycastResult>();
-            PointerEventData aa = new PointerEventData(EventSystem.current);
-            aa.position = Input.mousePosition;
-            EventSystem.current.RaycastAll(aa, a);
+            List<RaycastResult> results = new List<RaycastResult>();
+            PointerEventData pointerData = new PointerEventData(EventSystem.current);
+            pointerData.position = Input.mousePosition;
+            EventSystem.current.RaycastAll(pointerData, results);
             // Only the topmost raycast result is checked for the UI tag.
-            if (a.Count > 0)
+            if (results.Count > 0)
             {
-                if (a[0].gameObject.CompareTag(TagUI))
+                if (results[0].gameObject.CompareTag(TagUI))
                 {
                     isCreateEffect = false;
                 }
@@ -242,13 +242,13 @@ public class GenerateCatAuto : MonoBehaviour
                 bool isCreateEffect = true;
                 Vector2 touchPos = Camera.main.ScreenToWorldPoint(t.position);
 
-                List<RaycastResult> a = new List<RaycastResult>();
-                PointerEventData aa = new PointerEventData(EventSystem.current);
-                aa.position = t.position;
-                EventSystem.current.RaycastAll(aa, a);
-                if (a.Count > 0)
+                List<RaycastResult> results = new List<RaycastResult>();
+                PointerEventData pointerData = new PointerEventData(EventSystem.current);
+                pointerData.position = t.position;
+                EventSystem.current.RaycastAll(pointerData, results);
+                if (results.Count > 0)
                 {
-                    if (a[0].gameObject.CompareTag(TagUI))
+                    if (results[0].gameObject.CompareTag(TagUI))
                     {
                         isCreateEffect = false;
                     }

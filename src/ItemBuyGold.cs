@@ -37,7 +37,7 @@ public class ItemBuyGold : MonoBehaviour, IListener
 	{
 		if (m_BtBuy.m_IsEnable == true) {
 			ResourceManager.Instance.UpdateResourceValue (99, -100);
-			PoolCoin.Instance.Show((Vector2)m_BtBuy.transform.position,ValueGet,false,10);
+			PoolCoin.Instance.Show(m_BtBuy.transform.position,ValueGet,false,10);
 			SoundScripts.Instance.PlayUpgrade ();
 		} else {
 			UIManager.Instance.ShowMissGem ();

@@ -52,7 +52,7 @@ public class ShopScripts : MonoBehaviour
 	private void OnPurchaseFlowFinishedAction(UM_PurchaseResult result)
 	{
 		if(result.isSuccess) {
-			PoolGem.Instance.Show ((Vector2)lstBt [int.Parse (result.product.id) - 1].transform.position, lstValue [int.Parse (result.product.id) - 1], false, 20);
+			PoolGem.Instance.Show (lstBt [int.Parse (result.product.id) - 1].transform.position, lstValue [int.Parse (result.product.id) - 1], false, 20);
 			totalBuy++;
 			SaveNumPurchase ();
 			AdmobAdsManager.Instance.BuyShopItem ();

@@ -56,11 +56,11 @@ public class ShopVideoAds : MonoBehaviour, IListener
         }
     }
 
-    private void VideoAdsComplete(bool sender)
+    private void VideoAdsComplete(bool isComplete)
     {
         // Rewards only an ad started from this button; the flag is cleared either way, so a failed
         // or foreign ad result cannot pay out later.
-        if (sender && m_IsWaitAdsComplete)
+        if (isComplete && m_IsWaitAdsComplete)
         {
             PoolGem.Instance.Show(m_BtShowAds.transform.position, 10, false, 5);
             m_IsCooldown = true;

@@ -44,7 +44,6 @@ public class ShowGachaScripts : MonoBehaviour
         if(iscanclick)
         {
             if(!isclose){
-                showEffect();
                 cat.gameObject.SetActive(true);
                 cat.skeletonDataAsset = cats[catid-11];
                 cat.Initialize(true);

@@ -22,19 +22,19 @@ public class TimeManager : MonoBehaviour
 
     public static float timeLeft;
 
-    DateTime dt1;
+    DateTime epoch;
 
 
     /// <summary>
-    /// All stored timestamps are whole seconds counted from the fixed epoch in dt1. The value saved
-    /// under KeyTimeSave must use the same epoch.
+    /// All stored timestamps are whole seconds counted from the fixed epoch. The value saved under
+    /// KeyTimeSave must use the same epoch.
     /// </summary>
     void Awake()
     {
         LoadTimePlayGame();
-        dt1 = new DateTime(2000, 1, 1, 0, 0, 0);
+        epoch = new DateTime(2000, 1, 1, 0, 0, 0);
         DateTime nowUTC = DateTime.Now.ToUniversalTime();
-        timeStart = (double)(nowUTC.Subtract(dt1)).TotalSeconds;
+        timeStart = nowUTC.Subtract(epoch).TotalSeconds;
         // A resume before Start (as at launch) measures from now: timeLeft holds the time away.
         timesave = timeStart;
         timePlay = 0;
@@ -44,11 +44,8 @@ public class TimeManager : MonoBehaviour
         // on a first run, and CatMarchant reads it at start.
         if (PlayerPrefs.HasKey(KeyTimeSave))
         {
-            string x=PlayerPrefs.GetString(KeyTimeSave);
-            double get_time = double.Parse(x);
-            double a = timeStart - get_time;
-            a = Math.Floor(a);
-            timeLeft = (float)a;
+            double timeSaved = double.Parse(PlayerPrefs.GetString(KeyTimeSave));
+            timeLeft = (float)Math.Floor(timeStart - timeSaved);
         }else{
             timeLeft = 0;
         }
@@ -59,10 +56,10 @@ public class TimeManager : MonoBehaviour
         // This runs after Awake has read the old stamp, so overwriting the stamp here does not
         // lose the away time.
         SaveTime();
-        StartCoroutine(Start1());
+        StartCoroutine(LateStart());
     }
 
-    System.Collections.IEnumerator Start1()
+    System.Collections.IEnumerator LateStart()
     {
         // Waiting for the end of the frame lets every Start run first, including GenerateCatAuto
         // loading its spine data, before catch-up spawning.
@@ -121,7 +118,7 @@ public class TimeManager : MonoBehaviour
         if (!pauseStatus)
         {
             DateTime nowUTC = DateTime.Now.ToUniversalTime();
-            double t = (double)(nowUTC.Subtract(dt1)).TotalSeconds;
+            double t = nowUTC.Subtract(epoch).TotalSeconds;
             timeStart = t;
             timePlay = 0;
             float dif = (float)(t-timesave);
@@ -135,7 +132,7 @@ public class TimeManager : MonoBehaviour
 
     }
 
-    void AppearCat(float timeLeft){
-        m_GenCat.GenCat(timeLeft);
+    void AppearCat(float time){
+        m_GenCat.GenCat(time);
     }
 }
