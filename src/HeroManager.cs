@@ -212,11 +212,11 @@ public class HeroManager : MonoBehaviour, IListener
         switch (Event_Type) {
             case EVENT_TYPE.UPDATE_UPGRADE:
                 //update giống LvUpHero nhưng load từng hero
-                UpgradeData upPrestige = (UpgradeData)Pram;
+                UpgradeData upgrade = (UpgradeData)Pram;
                 // A null parameter means only recalculate attack totals without applying a new
                 // upgrade.
-                if (upPrestige != null) {
-                    UpdateUpgradeValue((UpgradeData)Pram);
+                if (upgrade != null) {
+                    UpdateUpgradeValue(upgrade);
                 } else {
                     CalAtkAll();
                 }

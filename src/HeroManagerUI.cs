@@ -68,8 +68,8 @@ public class HeroManagerUI : MonoBehaviour, IListener
                 break;
 
             case EVENT_TYPE.UPDATE_TYPEBUY:
-                // The event carries the buy type as a boxed int.
-                TYPE_BUY type = (TYPE_BUY)(int)Pram;
+                // The event carries the buy type, boxed.
+                TYPE_BUY type = (TYPE_BUY)Pram;
                 ChangeTypeBuy(type);
                 break;
 

@@ -43,10 +43,10 @@ public class ItemHero : MonoBehaviour, IListener
         if (herodata.HeroClassSub == 202)
         {
             UpdateBtUpgrade();
-            int a = heroData.UpgradeUnique.ConditionCurrent;
+            int levelbase = heroData.UpgradeUnique.ConditionCurrent;
             // Gauge fill is the share of the way from the last milestone level to the next, e.g.
             // level 15 between 10 and 20 gives 0.5.
-            m_GaugeUpgrade.fillAmount = (float)(heroData.LevelCurrent - a) / (heroData.UpgradeUnique.ConditionFinal - a);
+            m_GaugeUpgrade.fillAmount = (float)(heroData.LevelCurrent - levelbase) / (heroData.UpgradeUnique.ConditionFinal - levelbase);
         }
         gameObject.SetActive(isactive);
 
@@ -216,7 +216,7 @@ public class ItemHero : MonoBehaviour, IListener
             {
                 // This only rechecks affordability against the cost already stored; CalCost
                 // recomputes the cost for the buy type.
-                heroData.IsEnoughResource = (res.ValueCurrent >= heroData.CostFinal) ? true : false;
+                heroData.IsEnoughResource = res.ValueCurrent >= heroData.CostFinal;
             }
             UpdateBtUpgrade();
         }

@@ -50,9 +50,9 @@ public class ItemSkill : MonoBehaviour, IListener
         textRecovery = WordManager.GetText(m_WordRecovery);
 
         skill = SkillManager.Instance.GetSkill(skillId);
-        // Before the "Tutorial3" key exists the skill is held inactive: the button shows but
-        // ActiveSkill ignores taps.
-        if (PlayerPrefs.HasKey("Tutorial3"))
+        // Before tutorial 3 is done the skill is held inactive: the button shows but ActiveSkill
+        // ignores taps.
+        if (PlayerPrefs.HasKey(Common.KeyTutorial + 3))
         {
             isInActive = false;
             cooldown = false;
@@ -177,9 +177,9 @@ public class ItemSkill : MonoBehaviour, IListener
     private void ConvetToTime(float x)
     {
         // Whole minutes and seconds only; 125.7 shows "02:05" in place of the [Num] token.
-        int i = (int)x / 60;
-        int j = (int)x % 60;
-        string str = string.Format("{0:00}:{1:00}", i, j);
+        int minutes = (int)x / 60;
+        int seconds = (int)x % 60;
+        string str = string.Format("{0:00}:{1:00}", minutes, seconds);
         m_LbTime.text = textRecovery.Replace(type1, str);
     }
 

@@ -96,11 +96,11 @@ public class ItemUpgrade : MonoBehaviour, IListener {
 				gem = gem * 100;
 				gem = Common.Floor (gem);
 
-				BuyMissGold tempoItem;
-				tempoItem.Id = m_UpgradeData.Id;
-				tempoItem.MainClass = m_UpgradeData.ClassMain;
-				tempoItem.SubClass = m_UpgradeData.ClassSub;
-				UIManager.Instance.ShowMissGold(gem, misValue, tempoItem);
+				BuyMissGold buyItem;
+				buyItem.Id = m_UpgradeData.Id;
+				buyItem.MainClass = m_UpgradeData.ClassMain;
+				buyItem.SubClass = m_UpgradeData.ClassSub;
+				UIManager.Instance.ShowMissGold(gem, misValue, buyItem);
 				SoundScripts.Instance.PlayUpgrade();
             }           
         }
@@ -112,7 +112,7 @@ public class ItemUpgrade : MonoBehaviour, IListener {
         int costId              = m_UpgradeData.CostId;
         UpgradeManager.Instance.BuyUpgrade(m_UpgradeData);
         UpgradeManager.Instance.UpdateAfterBuy();
-        TopNotifi.Instance.ShowNotifi(m_LbEffect.text.ToString());
+        TopNotifi.Instance.ShowNotifi(m_LbEffect.text);
         UpgradeUI.Instance.UpdateItem(m_IndexData, m_IndexItem);
         ResourceManager.Instance.UpdateResourceValue(costId, -costValue);
         SoundScripts.Instance.PlayUpgrade();
@@ -124,8 +124,8 @@ public class ItemUpgrade : MonoBehaviour, IListener {
             // Every row receives BUY_GEM; only the shown row whose id and both classes match completes
             // the purchase.
             case EVENT_TYPE.BUY_GEM:
-                BuyMissGold tempo = (BuyMissGold)Pram;
-                if (m_IndexData != -1 && tempo.Id == m_UpgradeData.Id && tempo.MainClass == m_UpgradeData.ClassMain && tempo.SubClass == m_UpgradeData.ClassSub)
+                BuyMissGold buyItem = (BuyMissGold)Pram;
+                if (m_IndexData != -1 && buyItem.Id == m_UpgradeData.Id && buyItem.MainClass == m_UpgradeData.ClassMain && buyItem.SubClass == m_UpgradeData.ClassSub)
                 {
                     BuyOneItem();
                 }

@@ -40,7 +40,7 @@ public class LocalNotification :MonoBehaviour,IListener {
             instance = this;
         }
         if (PlayerPrefs.HasKey(KeySaveTurnOn)) {
-            m_IsTurnOn = (PlayerPrefs.GetInt(KeySaveTurnOn) == 1)? true:false;
+            m_IsTurnOn = PlayerPrefs.GetInt(KeySaveTurnOn) == 1;
         }else {
             m_IsTurnOn = true;
         }
@@ -53,24 +53,24 @@ public class LocalNotification :MonoBehaviour,IListener {
         wordItem4 = WordManager.GetWordById(11005);
         wordItem5 = WordManager.GetWordById(11006);
         wordItem6 = WordManager.GetWordById(11007);
-        // Clears anything left from the previous session; this only happens once the tutorial has
-        // set Tutorial4.
+        // Clears anything left from the previous session; this only happens once tutorial 4 is
+        // done.
         CancelAllNotifi();
     }
 
     void Start() {
         EventManager.Instance.AddListener(EVENT_TYPE.UPDATE_WORD,this);
         // Nothing is scheduled until the tutorial has finished.
-        if (PlayerPrefs.HasKey("Tutorial4")) {
+        if (PlayerPrefs.HasKey(Common.KeyTutorial + 4)) {
             SetNotification();
             BtTurnOn.TurnOn(m_IsTurnOn);
         }
     }
 
     private void SetNotification() {
-        if (PlayerPrefs.HasKey("Tutorial4") && m_IsTurnOn) {
+        if (PlayerPrefs.HasKey(Common.KeyTutorial + 4) && m_IsTurnOn) {
             idnotifi.Clear();
-            int id = 0;
+            int id;
             // Days 1 to 6 each get one fixed message in order.
             id =Singleton<UM_NotificationController>.instance.ScheduleLocalNotification(titleNotifi, WordManager.GetText(wordItem1), 1*uniTime);
             idnotifi.Add(id);
@@ -115,23 +115,23 @@ public class LocalNotification :MonoBehaviour,IListener {
     }
 
     public void NotifiSkill(int second) {
-        if (PlayerPrefs.HasKey("Tutorial4") && m_IsTurnOn) {
+        if (PlayerPrefs.HasKey(Common.KeyTutorial + 4) && m_IsTurnOn) {
             if (idSkill != 0) {
-                SA.Pattern.Singleton<UM_NotificationController>.instance.CancelLocalNotification(idSkill);
+                Singleton<UM_NotificationController>.instance.CancelLocalNotification(idSkill);
                 // The earlier skill reminder is cancelled first so only one is pending; it fires 5
                 // seconds after the skill is ready.
-                idSkill = SA.Pattern.Singleton<UM_NotificationController>.instance.ScheduleLocalNotification(titleNotifi, WordManager.GetText(wordSkill), second+5);
+                idSkill = Singleton<UM_NotificationController>.instance.ScheduleLocalNotification(titleNotifi, WordManager.GetText(wordSkill), second+5);
             }else {
-                idSkill = SA.Pattern.Singleton<UM_NotificationController>.instance.ScheduleLocalNotification(titleNotifi, WordManager.GetText(wordSkill), second + 5);
+                idSkill = Singleton<UM_NotificationController>.instance.ScheduleLocalNotification(titleNotifi, WordManager.GetText(wordSkill), second + 5);
             }
             
         }
     }
 
     public void CancelNotifiSkill() {
-        if (PlayerPrefs.HasKey("Tutorial4")) {
+        if (PlayerPrefs.HasKey(Common.KeyTutorial + 4)) {
             if (idSkill != 0) {
-                SA.Pattern.Singleton<UM_NotificationController>.instance.CancelLocalNotification(idSkill);
+                Singleton<UM_NotificationController>.instance.CancelLocalNotification(idSkill);
             }
         }
     }
@@ -147,9 +147,9 @@ public class LocalNotification :MonoBehaviour,IListener {
     }
 
     private void CancelCommonNotifi() {
-        if (PlayerPrefs.HasKey("Tutorial4")) {
+        if (PlayerPrefs.HasKey(Common.KeyTutorial + 4)) {
             for (int i = 0; i < idnotifi.Count; i++) {
-                SA.Pattern.Singleton<UM_NotificationController>.instance.CancelLocalNotification(idnotifi[i]);
+                Singleton<UM_NotificationController>.instance.CancelLocalNotification(idnotifi[i]);
             }
         }
     }
@@ -179,8 +179,8 @@ public class LocalNotification :MonoBehaviour,IListener {
     }
 
     private void CancelAllNotifi() {
-        if (PlayerPrefs.HasKey("Tutorial4")) {
-            SA.Pattern.Singleton<UM_NotificationController>.instance.CancelAllLocalNotifications();
+        if (PlayerPrefs.HasKey(Common.KeyTutorial + 4)) {
+            Singleton<UM_NotificationController>.instance.CancelAllLocalNotifications();
         }
     }
 }

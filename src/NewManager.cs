@@ -102,8 +102,8 @@ public class NewManager : MonoBehaviour,IListener
     }
 
     private void UpdateResource(ResourceData res){
-        // Only resource id 1, the same as ConditionId, affects the prestige check.
-        if(res.Id == 1){
+        // Only the condition resource affects the prestige check.
+        if(res.Id == ConditionId){
             UpdatePrestige();
         }
     }

@@ -62,7 +62,7 @@ public class PopUpError : MonoBehaviour {
             BtBuyGold.SetEnable(false);
         }
 
-        LbCost.text = Carry.Convert((double)costValue);
+        LbCost.text = Carry.Convert(costValue);
         BtBuyGold.gameObject.SetActive(true);
         BtGotoShop.SetActive(false);
 
@@ -88,7 +88,7 @@ public class PopUpError : MonoBehaviour {
     {
         // Closes the top menu; if more than one remains open, one more is closed before the shop
         // opens.
-        int value = UIManager.Instance.OnBack1();
+        int value = UIManager.Instance.OnBackCount();
         if (value > 1)
         {
             UIManager.Instance.OnBack();

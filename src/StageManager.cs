@@ -204,8 +204,7 @@ public class StageManager : MonoBehaviour, IListener
     private void UpStage()
     {
         int changeId = -1;
-        int countNext = m_CurrentStage.Id;
-        StageData nextStage = GetStage(countNext + 1);
+        StageData nextStage = GetStage(m_CurrentStage.Id + 1);
         if (nextStage != null)
         {
             // Stages 6, 11, 16 and so on (id minus 1 a multiple of 5) start a new map and play the
@@ -293,17 +292,17 @@ public class StageManager : MonoBehaviour, IListener
 
     private void ShowSenario(int id)
     {
-        int x = 17;
+        int tutorialId = 17;
         // Tutorial 17 at stage 46 or above, 16 at 41 and so on down to 9 at 6; below stage 6 none
         // is shown.
         for(int i = 46; i >= 6; i -= 5)
         {
             if(id >= i)
             {
-                TutorialManager.Instance.ShowTutorial(x);
+                TutorialManager.Instance.ShowTutorial(tutorialId);
                 break;
             }
-            x -= 1;
+            tutorialId -= 1;
         }
     }
 

@@ -37,7 +37,7 @@ public class TutorialLvUp : MonoBehaviour
     {
         idItem = 0;
         currentStep = 0;
-        StartCoroutine(NextStep1());
+        StartCoroutine(ShowStep());
     }
 
     public void NextStep()
@@ -58,11 +58,11 @@ public class TutorialLvUp : MonoBehaviour
         }
         else
         {
-            StartCoroutine(NextStep1());
+            StartCoroutine(ShowStep());
         }
     }
 
-    IEnumerator NextStep1()
+    IEnumerator ShowStep()
     {
         // Waits a frame so the previous step's UI changes settle before this step reads positions
         // and reparents.

@@ -214,14 +214,14 @@ public class TutorialManager : MonoBehaviour {
         AdmobAdsManager.Instance.TemporaryHide(true);
         currentId = id;
         isBusy = true;
-        // Tutorial 7 opens the vote popup only once, guarded by its own "Tutorial7" key, and
-        // clears isBusy at once because no step flow follows.
+        // Tutorial 7 opens the vote popup only once: it sets its own done key at once, and clears
+        // isBusy because no step flow follows.
         if (id == 7)
         {
-            if (!PlayerPrefs.HasKey("Tutorial7"))
+            if (!PlayerPrefs.HasKey(Common.KeyTutorial + 7))
             {
-                PlayerPrefs.SetInt("Tutorial7", 1);
-                voteGame = Instantiate(voteGame) as VoteGame;
+                PlayerPrefs.SetInt(Common.KeyTutorial + 7, 1);
+                voteGame = Instantiate(voteGame);
                 voteGame.transform.SetParent(parentPre, false);
                 voteGame.OnOpenVote();
                 isBusy = false;
@@ -256,17 +256,17 @@ public class TutorialManager : MonoBehaviour {
     /// </summary>
     void ShowSenario(int id)
     {
-        int temposition = 17;
+        int tutorialId = 17;
         for (int i = 46; i >= 6; i -= 5)
         {
             if (id >= i)
             {
-                ShowTutorial(temposition);
+                ShowTutorial(tutorialId);
                 return;
             }
             else
             {
-                temposition--;
+                tutorialId--;
             }
         }
     }
@@ -313,7 +313,7 @@ public class TutorialManager : MonoBehaviour {
             if (!m_IsCreateTapIcon)
             {
                 m_IsCreateTapIcon = true;
-                preTapIcon = Instantiate(preTapIcon) as GameObject;
+                preTapIcon = Instantiate(preTapIcon);
             }
             preTapIcon.SetActive(isShow);
             preTapIcon.transform.position = pos;
@@ -333,7 +333,7 @@ public class TutorialManager : MonoBehaviour {
             if (!m_IsCreateBg)
             {
                 m_IsCreateBg = true;
-                preBgTutorial = Instantiate(preBgTutorial) as PopUpScripts;
+                preBgTutorial = Instantiate(preBgTutorial);
                 preBgTutorial.transform.SetParent(parentPre, false);
             }
             preBgTutorial.OnShowPopup();
@@ -360,7 +360,7 @@ public class TutorialManager : MonoBehaviour {
             if (!m_IsCreatePopup)
             {
                 m_IsCreatePopup = true;
-                prePopupTutorial = Instantiate(prePopupTutorial) as TutorialPopup;
+                prePopupTutorial = Instantiate(prePopupTutorial);
                 prePopupTutorial.gameObject.SetActive(false);
                 prePopupTutorial.transform.SetParent(parentPre, false);
             }

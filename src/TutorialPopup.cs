@@ -28,16 +28,16 @@ public class TutorialPopup : MonoBehaviour
     /// <summary>
     /// Background changes every five stages: stage 1 to 5 uses index 0, 6 to 10 index 1.
     /// </summary>
-    int CurrentStage = -1;
+    int currentBgIndex = -1;
     void Start() {
         int id = StageManager.Instance.m_CurrentStage.Id;
         int index = id - 1;
         index /= 5;
 
-        if (index != CurrentStage)
+        if (index != currentBgIndex)
         {
-            CurrentStage = index;
-            imgBg.sprite = lstBg[CurrentStage];
+            currentBgIndex = index;
+            imgBg.sprite = lstBg[currentBgIndex];
         }
     }
 
@@ -53,10 +53,10 @@ public class TutorialPopup : MonoBehaviour
         id--;
         id /= 5;
 
-        if (id != CurrentStage)
+        if (id != currentBgIndex)
         {
-            CurrentStage = id;
-            imgBg.sprite = lstBg[CurrentStage];
+            currentBgIndex = id;
+            imgBg.sprite = lstBg[currentBgIndex];
         }
 
     }

@@ -83,11 +83,11 @@ public class UIManager : MonoBehaviour
         // Only menus with TypeMenu 1 close on back; any other type on top blocks the back key.
         if (lstOpen.Count > 0)
         {
-            SubMenuInterface tem = lstOpen[lstOpen.Count - 1];
-            if (tem.TypeMenu == 1)
+            SubMenuInterface top = lstOpen[lstOpen.Count - 1];
+            if (top.TypeMenu == 1)
             {
-                tem.CloseMenu();
-                CloseMenu(tem);
+                top.CloseMenu();
+                CloseMenu(top);
             }
         }
         else
@@ -99,15 +99,15 @@ public class UIManager : MonoBehaviour
     /// <summary>
     /// Same as OnBack but returns how many menus remain open afterwards.
     /// </summary>
-    public int OnBack1()
+    public int OnBackCount()
     {
         if (lstOpen.Count > 0)
         {
-            SubMenuInterface tem = lstOpen[lstOpen.Count - 1];
-            if (tem.TypeMenu == 1)
+            SubMenuInterface top = lstOpen[lstOpen.Count - 1];
+            if (top.TypeMenu == 1)
             {
-                tem.CloseMenu();
-                CloseMenu(tem);
+                top.CloseMenu();
+                CloseMenu(top);
             }
         }
         else
@@ -127,7 +127,7 @@ public class UIManager : MonoBehaviour
         if (!m_IsCreateErrorGold)
         {
             m_IsCreateErrorGold = true;
-            m_PopupError = Instantiate(m_PopupError) as PopUpError;
+            m_PopupError = Instantiate(m_PopupError);
             m_PopupError.transform.SetParent(canvasParent, false);
         }
         m_PopupError.ShowMissGold(gem, gold, buyItem);
@@ -137,7 +137,7 @@ public class UIManager : MonoBehaviour
         if (!m_IsCreateErrorGold)
         {
             m_IsCreateErrorGold = true;
-            m_PopupError = Instantiate(m_PopupError) as PopUpError;
+            m_PopupError = Instantiate(m_PopupError);
             m_PopupError.transform.SetParent(canvasParent, false);
         }
         m_PopupError.ShowGotoShop();
@@ -152,8 +152,8 @@ public class UIManager : MonoBehaviour
     {
         for (int i = lstOpen.Count - 1; i >= 0; i--)
         {
-            SubMenuInterface tempo = lstOpen[i];
-            tempo.CloseMenu();
+            SubMenuInterface menu = lstOpen[i];
+            menu.CloseMenu();
         }
         lstOpen.Clear();
         GenerateCatAuto.OpenMenu = false;
@@ -167,7 +167,7 @@ public class UIManager : MonoBehaviour
             if (!m_IsCreateLoadingObj)
             {
                 m_IsCreateLoadingObj = true;
-                PopupLoading = Instantiate(PopupLoading) as PopUpScripts;
+                PopupLoading = Instantiate(PopupLoading);
                 PopupLoading.transform.SetParent(canvasParent, false);
             }
             PopupLoading.OnShowPopup();
@@ -188,7 +188,7 @@ public class UIManager : MonoBehaviour
         if (!m_IsCreateExitGame)
         {
             m_IsCreateExitGame = true;
-            m_PopupExitGame = Instantiate(m_PopupExitGame) as PopUpScripts;
+            m_PopupExitGame = Instantiate(m_PopupExitGame);
             m_PopupExitGame.transform.SetParent(canvasParent, false);
         }
 

@@ -61,7 +61,7 @@ public class UiRulesTests
         PopUpScripts settings = Play.Find("Popups/PopupSettings").GetComponent<PopUpScripts>();
         settings.OnShowPopup();
         Assert.True(ui.m_canvasPopup.enabled);
-        Assert.Equal(1, ui.OnBack1());
+        Assert.Equal(1, ui.OnBackCount());
         Assert.False(settings.gameObject.activeSelf);
         Assert.False(ui.m_canvasPopup.enabled);
         Assert.True(GenerateCatAuto.OpenMenu);
@@ -80,7 +80,7 @@ public class UiRulesTests
         Assert.False(settings.gameObject.activeSelf);
         p.Run("back");
         Assert.NotNull(Play.Find("Popups/PopupExit(Clone)"));
-        Assert.Equal(0, ui.OnBack1());
+        Assert.Equal(0, ui.OnBackCount());
         Assert.Null(Play.Find("Popups/PopupExit(Clone)"));
     }
 
